@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NinjaWeaponHitPower : MonoBehaviour 
+{
+	public float hitPower = 10;
+	void OnTriggerEnter (Collider other)
+	{
+	}
+}
