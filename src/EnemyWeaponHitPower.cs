@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class EnemyWeaponHitPower : MonoBehaviour {
+	public float hitPower = 10;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelSelectionScript : MonoBehaviour {
+	// The weapon the next level asks for.
+	public static NewControl.WeaponState requiredWeaponState;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Way_Points : MonoBehaviour {
+	public bool isDead;
+}

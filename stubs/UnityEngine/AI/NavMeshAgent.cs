@@ -1,0 +1,53 @@
+// Stand-in for the game engine's (Unity's) navigation: an agent walks straight to its destination at its speed.
+using System;
+
+namespace UnityEngine.AI
+{
+    public class NavMeshPath
+    {
+        public Vector3[] corners = new Vector3[0];
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        Vector3 target;
+        bool hasPath;
+        public float speed = 3.5f;
+        public float angularSpeed = 120f;
+        public float stoppingDistance;
+        public bool isStopped;
+        public bool updateRotation = true;
+        public Vector3 destination
+        {
+            get { return hasPath ? target : transform.position; }
+            set { target = value; hasPath = true; }
+        }
+        public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0f; } }
+        public Vector3 velocity { get; private set; }
+        public Vector3 desiredVelocity { get { return velocity; } }
+        public bool SetDestination(Vector3 d) { destination = d; return true; }
+        public void ResetPath() { hasPath = false; }
+        public void Stop() { isStopped = true; }
+        public void Resume() { isStopped = false; }
+        /// <summary>The straight path from the agent to the target.</summary>
+        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
+        {
+            path.corners = new[] { transform.position, targetPosition };
+            return true;
+        }
+
+        void Update()
+        {
+            velocity = Vector3.zero;
+            if (!hasPath || isStopped) return;
+            Vector3 d = target - transform.position;
+            d.y = 0;
+            float dist = d.magnitude;
+            if (dist <= Math.Max(stoppingDistance, 0.01f)) return;
+            float step = Math.Min(speed * Time.deltaTime, dist - stoppingDistance);
+            velocity = d / dist * speed;
+            transform.position += d / dist * Math.Max(step, 0f);
+            if (updateRotation) transform.rotation = Quaternion.LookRotation(d);
+        }
+    }
+}

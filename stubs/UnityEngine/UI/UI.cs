@@ -1,0 +1,66 @@
+// Stand-in for the game engine's (Unity's) uGUI: texts, images and buttons keep their state so the host
+// can show them; a button's click runs the listeners bound to it. Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    public class RectTransform : Component
+    {
+        public Vector2 anchoredPosition;
+        public Vector2 sizeDelta;
+    }
+    public class CanvasRenderer : Component
+    {
+        float alpha = 1f;
+        public void SetAlpha(float a) { alpha = a; }
+        public float GetAlpha() { return alpha; }
+    }
+    public class Canvas : Behaviour { public int sortingOrder; }
+}
+
+namespace UnityEngine.Events
+{
+    public class UnityEvent
+    {
+        readonly List<Action> listeners = new List<Action>();
+        public void AddListener(Action a) { listeners.Add(a); }
+        public void RemoveListener(Action a) { listeners.Remove(a); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
+    }
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public Sprite overrideSprite;
+        public float fillAmount = 1f;
+    }
+    public class RawImage : Graphic { public Texture texture; }
+
+    public class Selectable : MonoBehaviour { public bool interactable = true; }
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        /// <summary>A click: the bound listeners run when the button is active and interactable.</summary>
+        public void Click()
+        {
+            if (isActiveAndEnabled && interactable) onClick.Invoke();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>A fresh engine and host for each test: empty saved values, no objects, time at zero.
+/// The engine is one per process, so the tests run one at a time.</summary>
+public abstract class HostTest
+{
+    protected readonly StringWriter Log = new StringWriter();
+    protected readonly Host Host;
+
+    protected HostTest()
+    {
+        System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
+        Engine.Reset();
+        GameConstants.Reset();
+        Host = new Host(Log);
+    }
+
+    /// <summary>Runs host commands, one a line.</summary>
+    protected void Run(params string[] lines) { foreach (string l in lines) Host.Execute(l); }
+    protected static GameObject Find(string name) { return GameObject.Find(name); }
+}
