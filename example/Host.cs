@@ -34,6 +34,7 @@ public class Host
     {
         string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0 || a[0].StartsWith("#")) return;
+        string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         try
         {
             switch (a[0])
@@ -64,6 +65,8 @@ public class Host
         {
             output.WriteLine("? " + (e is IndexOutOfRangeException ? "missing arguments for " + a[0] : e.Message));
         }
+        // A scene that a script loaded gets its first frame (Start), as Load gives it.
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != scene) Engine.Step();
     }
 
     class HostException : Exception { public HostException(string m) : base(m) { } }
@@ -181,8 +184,13 @@ public class Host
         {
             if (c is Text) info += " text=\"" + ((Text)c).text + "\"";
             else if (c is TextMesh) info += " text=\"" + ((TextMesh)c).text + "\"";
-            if (c is Image && ((Image)c).sprite != null) info += " sprite=" + ((Image)c).sprite.name;
+            if (c is Image && (((Image)c).overrideSprite ?? ((Image)c).sprite) != null) info += " sprite=" + (((Image)c).overrideSprite ?? ((Image)c).sprite).name;
             if (c is SpriteRenderer && ((SpriteRenderer)c).sprite != null) info += " sprite=" + ((SpriteRenderer)c).sprite.name;
+            if (c is Renderer && ((Renderer)c).material.color != Color.white)
+            {
+                Color k = ((Renderer)c).material.color;
+                info += string.Format(CultureInfo.InvariantCulture, " color={0:0.##},{1:0.##},{2:0.##}", k.r, k.g, k.b);
+            }
             if (c is Renderer && !((Renderer)c).enabled) info += " [" + c.GetType().Name + " off]";
             if (c is Behaviour && !((Behaviour)c).enabled) info += " [" + c.GetType().Name + " off]";
             if (c is Collider && !((Collider)c).enabled) info += " [" + c.GetType().Name + " off]";

@@ -33,9 +33,9 @@ public class FacebookNativeAd : MonoBehaviour
     {
 
 
-        // A stored RemoveAds value of 0 (or no value) means ads are shown. The ad is configured on
+        // A stored remove-ads value of 0 (or no value) means ads are shown. The ad is configured on
         // every enable without waiting for the initialization event.
-        if (PlayerPrefs.GetInt("RemoveAds",0)==0) {
+        if (PlayerPrefs.GetInt(GameConstants.remove_Ads_Preference_Tag,0)==0) {
             onConsoliAdsInitialization();
         }
     }

@@ -147,7 +147,7 @@ public static class GameConstants
         // Stores the purchase as 1 and saves at once so it survives a restart.
         PlayerPrefs.SetInt(GameConstants.string_Tag_For_InApp_Remove_Ads_Preference, 1);
         PlayerPrefs.Save();
-        GameConstants.isAdsRemovePurchased = false;
+        GameConstants.isAdsRemovePurchased = true;
     }
     public static string GetPackageName()
     {

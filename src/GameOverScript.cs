@@ -107,9 +107,6 @@ public class GameOverScript : MonoBehaviour {
     }
     public void RemoveadsButtonOnClickEventListener(GameObject sender)
     {
-        // The purchase is started with one constant, but OnSuccessfullPurchaseListener compares
-        // the item ID against a different constant, so the two must resolve to the same item ID
-        // for the unlock to run.
         Soomla.Store.StoreInventory.BuyItem(GameConstants.string_Tag_For_InApp_Remove_Ads_Preference);
     }
     void OnMarketPurchase(Soomla.Store.PurchasableVirtualItem pvi, string payLoad, Dictionary<string, string> extras)
@@ -122,7 +119,7 @@ public class GameOverScript : MonoBehaviour {
     /// </summary>
     public void OnSuccessfullPurchaseListener(string pid)
     {
-        if (pid == GameConstants.remove_Ads_Preference_Tag)
+        if (pid == GameConstants.string_Tag_For_InApp_Remove_Ads_Preference)
         {
             PlayerPrefs.SetInt(GameConstants.remove_Ads_Preference_Tag, 1);
             MoPubAds.destroyBanner();

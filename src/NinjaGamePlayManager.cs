@@ -206,7 +206,7 @@ public class NinjaGamePlayManager : MonoBehaviour {
 	}
 
 	public void showFailedScreen() {
-
+		continueToFailedScreen();
 	}
 
 	public void continueToFailedScreen() {

@@ -43,7 +43,7 @@ public class StoreScene : MonoBehaviour {
     public void OnSuccessfullMarketPurchase(string pid)
     {
         Debug.Log("**** StoreScene: OnSuccessfullMarketPurchase() Called");
-        if (pid == GameConstants.remove_Ads_Preference_Tag)
+        if (pid == GameConstants.string_Tag_For_InApp_Remove_Ads_Preference)
         {
             PlayerPrefs.SetInt(GameConstants.remove_Ads_Preference_Tag, 1);
             ConsoliAds.Instance.HideBanner();

@@ -196,7 +196,7 @@ public class pauseScreenNew : MonoBehaviour
     {
         // Only the remove-ads product is acted on; any other id is ignored. Restores go through
         // the same path.
-        if (pid == GameConstants.remove_Ads_Preference_Tag)
+        if (pid == GameConstants.string_Tag_For_InApp_Remove_Ads_Preference)
         {
             PlayerPrefs.SetInt(GameConstants.remove_Ads_Preference_Tag, 1);
             PlayerPrefs.Save();
@@ -256,6 +256,11 @@ public class pauseScreenNew : MonoBehaviour
                 }
                 break;
             }
+        }
+        if (nextWeaponIndex != -1)
+        {
+            alertDlg.GetComponent<alert_dialog>().nextWeaponIndex = nextWeaponIndex;
+            alertDlg.SetActive(true);
         }
     }
 

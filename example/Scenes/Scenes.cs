@@ -2,12 +2,14 @@
 // fields get in the editor and the buttons' bindings. Art is blank: sprites and clips are named placeholders.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+    // Scene names are matched regardless of case, as the engine's build list does.
+    static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
 
     static void Add(string name, Action build) { builders[name] = build; }
 
@@ -19,13 +21,13 @@ public static partial class Scenes
 
     public static IEnumerable<string> Names { get { return builders.Keys; } }
 
-    /// <summary>Builds the named scene; false when there is none.</summary>
-    public static bool Build(string name)
+    /// <summary>Builds the named scene and returns its own name; null when there is none.</summary>
+    public static string Build(string name)
     {
         Action build;
-        if (!builders.TryGetValue(name, out build)) return false;
+        if (!builders.TryGetValue(name, out build)) return null;
         build();
-        return true;
+        return builders.Keys.First(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
     }
 
     // ---- building blocks ----

@@ -62,9 +62,9 @@ public class ConsoliAds
         Debug.Log("ConsoliAds: ShowNativeAd(" + sceneIndex + ")");
     }
 
+    // Called every frame to draw the native ad: nothing is drawn, and nothing is printed.
     public void onGUIForNativeAd(int sceneIndex)
     {
-        Debug.Log("ConsoliAds: onGUIForNativeAd(" + sceneIndex + ")");
     }
 
     public void onDestroyForNativeAd(int sceneIndex)

@@ -15,8 +15,8 @@ namespace UnityEngine
         /// <summary>One frame of real time, in seconds.</summary>
         public const float FrameStep = 0.02f;
 
-        /// <summary>Builds the named scene's objects; returns false when there is no such scene.</summary>
-        public static Func<string, bool> SceneBuilder;
+        /// <summary>Builds the named scene's objects and returns the scene's own name, or null when there is no such scene.</summary>
+        public static Func<string, string> SceneBuilder;
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<KeyValuePair<Object, float>> delayedDestroys = new List<KeyValuePair<Object, float>>();
@@ -28,6 +28,8 @@ namespace UnityEngine
         /// <summary>Clears every object, the clock, input, saved values and the scene: a fresh start for a test.</summary>
         public static void Reset()
         {
+            // The scene is torn down as on quitting: OnDisable and OnDestroy run, so static event handlers go.
+            foreach (GameObject g in Roots().ToList()) DestroyNow(g);
             foreach (GameObject g in objects.ToArray()) g.destroyed = true;
             objects.Clear(); delayedDestroys.Clear(); pendingDestroys.Clear();
             pendingScene = null; loading = 0; fixedAccumulator = 0;
@@ -42,17 +44,17 @@ namespace UnityEngine
             List<GameObject> old = objects.ToList();
             loading++;
             int first = objects.Count;
-            bool built;
+            string built;
             try { built = SceneBuilder(name); }
             finally { loading--; }
-            if (!built)
+            if (built == null)
             {
                 foreach (GameObject g in objects.Skip(first).ToArray()) { g.destroyed = true; objects.Remove(g); }
                 Debug.Log("Scene '" + name + "' couldn't be loaded: it is not in the build.");
                 return false;
             }
             foreach (GameObject g in old) DestroyNow(g);
-            SceneManagement.SceneManager.activeName = name;
+            SceneManagement.SceneManager.activeName = built;
             Time.LevelLoaded();
             Physics.Reset();
             foreach (GameObject g in objects.ToArray()) AwakenObject(g);
@@ -129,7 +131,8 @@ namespace UnityEngine
         {
             foreach (Behaviour b in LiveBehaviours())
             {
-                if (b.started) continue;
+                // A behaviour turned off by an earlier Start in this pass does not start (as in the engine).
+                if (b.started || !b.enabledFlag || b.destroyed || !b.gameObject.activeInHierarchy) continue;
                 b.started = true;
                 object r = Invoke(b, "Start", null);
                 if (r is IEnumerator && b is MonoBehaviour) StartCoroutine((MonoBehaviour)b, (IEnumerator)r, null);

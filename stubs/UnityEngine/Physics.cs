@@ -146,6 +146,8 @@ namespace UnityEngine
             foreach (Collider c in LiveColliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                // As in the engine, a ray that starts inside a collider does not hit it.
+                if (c.bounds.Contains(origin)) continue;
                 float d;
                 if (!c.bounds.IntersectRay(ray, out d) || d > maxDistance || d >= best) continue;
                 best = d;

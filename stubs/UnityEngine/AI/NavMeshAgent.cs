@@ -43,8 +43,9 @@ namespace UnityEngine.AI
             Vector3 d = target - transform.position;
             d.y = 0;
             float dist = d.magnitude;
-            if (dist <= Math.Max(stoppingDistance, 0.01f)) return;
-            float step = Math.Min(speed * Time.deltaTime, dist - stoppingDistance);
+            // Whole steps until inside the stopping distance, so that it ends within it (as in the engine).
+            if (dist < Math.Max(stoppingDistance, 0.01f)) return;
+            float step = Math.Min(speed * Time.deltaTime, dist);
             velocity = d / dist * speed;
             transform.position += d / dist * Math.Max(step, 0f);
             if (updateRotation) transform.rotation = Quaternion.LookRotation(d);
