@@ -61,6 +61,10 @@ public class Host
                 default: output.WriteLine("unknown command: " + a[0]); break;
             }
         }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogException(e.InnerException);
+        }
         catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException || e is FormatException || e is HostException)
         {
             output.WriteLine("? " + (e is IndexOutOfRangeException ? "missing arguments for " + a[0] : e.Message));
@@ -132,7 +136,8 @@ public class Host
     {
         HoldButton h = g.GetComponent<HoldButton>();
         if (h == null) throw new HostException(g.name + " is not a hold button");
-        (down ? h.down : h.up)?.Invoke();
+        try { (down ? h.down : h.up)?.Invoke(); }
+        catch (Exception e) { Debug.LogException(e); }
         Engine.Step();
     }
 

@@ -16,8 +16,6 @@ public class ApeHuntTests : HostTest
     }
 
     static string Text(string name) { return Find(name).GetComponent<TextMesh>().text; }
-    static bool Active(string name) { return Find(name) != null; }
-    static string Scene() { return SceneManager.GetActiveScene().name; }
     static float HealthLeft() { return Find("Ape").GetComponent<GorrilaCollisionScript>().PlayerHealth.transform.localScale.x; }
 
     void StartHunt(int level)

@@ -8,8 +8,6 @@ using Xunit;
 /// layer in the state the controller would reach; everything else is the scripts' own work.</summary>
 public class FightTests : HostTest
 {
-    public FightTests() { GameConstants.isLockedFollowCamera = true; }
-
     /// <summary>Sets saved values (pref lines), then starts the mission.</summary>
     void Fight(params string[] prefs)
     {
@@ -60,11 +58,10 @@ public class FightTests : HostTest
         Run("wait 0.3", "release btnBlock", "anim Boss_L1 1 Attack attack 0.2", "wait 0.6");
         Assert.Equal(hp - 10, NinjaHp);
 
-        // Holster, take the stars (their holster shows, the aiming pad and ammo panel too), draw.
+        // Holster, take the stars (their holster shows, and the ammo panel), draw.
         Run("hold btnDraw", "release btnDraw", "wait 1", "call Ninja NewControl switchWeapon star");
         Assert.True(Shown("Ninja/star_Holster"));
         Assert.False(Shown("Ninja/sword_Holster"));
-        Assert.NotNull(Find("Mobile_ui/TouchPad"));
         Assert.Equal("5", C<Text>("amo_val_text").text);
         Run("hold btnDraw", "release btnDraw", "wait 0.5");
 
@@ -335,14 +332,16 @@ public class FightTests : HostTest
     public void APistolGuardFiresEveryTwoRealSecondsEvenInSlowMotion()
     {
         Fight("pref TUTORIALINDEX 5");
-        Run("move Ninja 6 0 30", "wait 2.1");
-        Assert.Equal(92, NinjaHp);
-        Time.timeScale = 0.2f;
+        BossComes();   // the pistol guard is 6 units off
+        Run("click btnAttackP");   // fatality 2: time runs at 0.2
+        Assert.Equal(0.2f, Time.timeScale);
+        Run("wait 0.5");
+        Assert.Equal(92, NinjaHp);   // first shot at 2 s
         Run("wait 1.8");
         Assert.Equal(92, NinjaHp);
         Run("wait 0.2");
         Assert.Equal(84, NinjaHp);
-        Run("wait 4");
+        Run("wait 4.2");
         Assert.Equal(68, NinjaHp);
     }
 

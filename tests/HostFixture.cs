@@ -19,4 +19,7 @@ public abstract class HostTest
     /// <summary>Runs host commands, one a line.</summary>
     protected void Run(params string[] lines) { foreach (string l in lines) Host.Execute(l); }
     protected static GameObject Find(string name) { return GameObject.Find(name); }
+    protected static bool Active(string name) { return Find(name) != null; }
+    protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
+    protected static string Scene() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
 }

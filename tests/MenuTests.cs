@@ -15,9 +15,6 @@ public class MenuTests : HostTest
         Environment.SetEnvironmentVariable("DAILY_REWARD_TEST_DATE", null);
     }
 
-    static string Scene() { return SceneManager.GetActiveScene().name; }
-    static int Pref(string key) { return PlayerPrefs.GetInt(key); }
-    static bool Active(string name) { return Find(name) != null; }
     static string Text(string name)
     {
         GameObject g = Find(name);

@@ -13,10 +13,8 @@ public class MissionTests : HostTest
         LevelSelectionScript.requiredWeaponState = NewControl.WeaponState.None;
     }
 
-    static bool Active(string name) { return Find(name) != null; }
     static string Text(string name) { return Find(name).GetComponent<Text>().text; }
     static string Sprite(string name) { Image i = Find(name).GetComponent<Image>(); return (i.overrideSprite ?? i.sprite).name; }
-    static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 
     /// <summary>Sets saved values (pref lines), then starts the mission.</summary>
     void Mission(params string[] prefs)

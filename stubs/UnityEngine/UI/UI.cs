@@ -28,7 +28,15 @@ namespace UnityEngine.Events
         public void AddListener(Action a) { listeners.Add(a); }
         public void RemoveListener(Action a) { listeners.Remove(a); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
+        /// <summary>Runs each listener; one that throws is printed and the rest still run, as in the engine.</summary>
+        public void Invoke()
+        {
+            foreach (Action a in listeners.ToArray())
+            {
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
     }
 }
 
