@@ -86,6 +86,7 @@ public class GorrilaCollisionScript : MonoBehaviour {
         goatScript = transform.GetComponentInParent<Gorrila>();
         // The bar's x scale stands for health. One hit removes this share of it: a scale of 1 with
         // an upgrade value of 20 gives 0.2 per hit, so five hits empty the bar.
+        NinjaUpgradeScript.PlayerHealth = NinjaUpgradeScript.HealthEffectWeaponValues[0][PlayerPrefs.GetInt("selected_upgrade_level")];
         playerHealthOffset = PlayerHealth.transform.localScale.x * (NinjaUpgradeScript.PlayerHealth / 100f);
 
         

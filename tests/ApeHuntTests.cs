@@ -11,7 +11,6 @@ public class ApeHuntTests : HostTest
         ENinjaScript.pausCheck = false;
         SoldierScript.pressed = false;
         WeaponUpgradeScript.SelectedWeaponPower = 1f;
-        NinjaUpgradeScript.PlayerHealth = 0f;
         GameConstants.gamePlayCount = 1;
     }
 
@@ -74,8 +73,7 @@ public class ApeHuntTests : HostTest
     [Fact]
     public void Job21_SoldierInRangeFiresBurstsThatShortenTheHealthBarUntilTheApeDiesAndGameOverOpens()
     {
-        // The ape's health share per hit (the upgrade value GorrilaCollisionScript reads); no script writes it.
-        NinjaUpgradeScript.PlayerHealth = 20f;
+        Run("pref selected_upgrade_level 1");
         StartHunt(1);
         Run("tap NotNowButton", "move Player 30 0 22", "wait 7.5");
         Assert.Equal(1f, HealthLeft(), 3);
@@ -290,19 +288,18 @@ public class ApeHuntTests : HostTest
     [Fact]
     public void SoldierFiresTwoShotsThenBurstsOfEightToFourteenAndStopsWhenTheApeLeavesOrIsBehind()
     {
-        NinjaUpgradeScript.PlayerHealth = 1f;
         StartHunt(1);
         Run("tap NotNowButton", "move Player 30 0 22", "wait 0.1");
         SoldierAI soldier = Find("Soldier1").GetComponent<SoldierAI>();
         Assert.True(Active("PlayerHealth"));
         Run("wait 10.5");
-        Assert.Equal(0.98f, HealthLeft(), 3);
+        Assert.Equal(0.8f, HealthLeft(), 3);
         Assert.InRange(soldier.bulletsFirePerMagazine, 8f, 14f);
         Run("move Player 30 0 0", "wait 10");
-        Assert.Equal(0.98f, HealthLeft(), 3);
+        Assert.Equal(0.8f, HealthLeft(), 3);
         Assert.False(Active("PlayerHealth"));
         Run("move Player 30 0 35", "wait 10");
-        Assert.Equal(0.98f, HealthLeft(), 3);
+        Assert.Equal(0.8f, HealthLeft(), 3);
     }
 
     [Fact]
