@@ -51,6 +51,7 @@ public class Host
                     break;
                 case "move": Any(a[1]).transform.position = new Vector3(F(a[2]), F(a[3]), F(a[4])); Engine.Step(); break;
                 case "pref":
+                    if (PurchaseRecords().Contains(a[1])) throw new HostException(a[1] + " records a purchase: only billing sets it");
                     int i;
                     if (int.TryParse(a[2], out i)) PlayerPrefs.SetInt(a[1], i); else PlayerPrefs.SetString(a[1], string.Join(" ", a.Skip(2)));
                     PlayerPrefs.Save();
@@ -141,9 +142,20 @@ public class Host
         Engine.Step();
     }
 
-    /// <summary>Calls a public method (starting it as a coroutine when it is one) or sets a public property or field.</summary>
+    /// <summary>The saved keys that record a purchase: the remove-ads key and the store's product ids.</summary>
+    static string[] PurchaseRecords()
+    {
+        return typeof(GameConstants).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Where(f => f.Name.StartsWith("string_Tag_For_InApp") || f.Name == "remove_Ads_Preference_Tag")
+            .Select(f => (string)f.GetValue(null)).ToArray();
+    }
+
+    /// <summary>Calls a public method (starting it as a coroutine when it is one) or sets a public property or field.
+    /// A purchase's success and restore handlers are billing's to call, not the player's.</summary>
     public void Call(GameObject g, string componentName, string member, string[] args)
     {
+        if (member.IndexOf("Purchase", StringComparison.OrdinalIgnoreCase) >= 0 || member.IndexOf("Successfull", StringComparison.OrdinalIgnoreCase) >= 0)
+            throw new HostException(member + " answers billing: a purchase completes only through billing");
         Component c = g.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == componentName);
         if (c == null) throw new HostException(g.name + " has no " + componentName);
         Type t = c.GetType();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Jobs 20 to 23 (the older ape hunt: GamePlay, Game Over, the intro scenes) through the

@@ -8,13 +8,6 @@ using Xunit;
 /// layer in the state the controller would reach; everything else is the scripts' own work.</summary>
 public class FightTests : HostTest
 {
-    /// <summary>Sets saved values (pref lines), then starts the mission.</summary>
-    void Fight(params string[] prefs)
-    {
-        Run(prefs);
-        Host.Load("GamePlayNew2");
-    }
-
     static T C<T>(string path) where T : Component { return Find(path).GetComponent<T>(); }
     static float Hp(string enemy) { return C<DoneEnemyAI>(enemy).health; }
     static float NinjaHp { get { return C<DonePlayerHealth>("Ninja").health; } }
@@ -37,7 +30,7 @@ public class FightTests : HostTest
     [Fact]
     public void Job10_DrawAttackBlockSwitchWeaponAndShootAStarThatSpendsAmmo()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         Run("hold btnDraw", "release btnDraw", "wait 0.5");
         Assert.True(Shown("Ninja/sword_Hand"));
         Assert.False(Shown("Ninja/sword_Holster"));
@@ -77,7 +70,7 @@ public class FightTests : HostTest
     [Fact]
     public void Job11_ThePowerButtonNearAnEnemyKillsItWithFatalityTwoInSlowMotionSeenByAnActionCamera()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         Run("hold btnDraw", "release btnDraw");
         BossComes();
         Swing();
@@ -102,7 +95,7 @@ public class FightTests : HostTest
     [Fact]
     public void Job12_GuardsPatrolSeeChaseAndStrikePistolsShootEveryTwoSecondsAndAKillPaysXp()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         Run("wait 1");
         Assert.True(Z("Boss_L1") < 45);   // on his way to his first way point
 
@@ -136,7 +129,7 @@ public class FightTests : HostTest
     [Fact]
     public void Job13_HitsTakeHealthBlockingTakesNoneAndAtZeroTheNinjaDiesAndTheFailedWindowOpens()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         BossComes();
         Run("anim Boss_L1 1 Attack attack 0.2", "wait 0.3");
         Assert.Equal(90, NinjaHp);
@@ -158,7 +151,7 @@ public class FightTests : HostTest
     [Fact]
     public void Job19_OnLevelOneTheHintsStepOnAndTheCameraButtonTogglesTheCamera()
     {
-        Fight();
+        Mission();
         Assert.Equal("camHint", Hint());
         Run("click btnCamera");
         Assert.Equal("weaponHint", Hint());
@@ -197,7 +190,7 @@ public class FightTests : HostTest
     [Fact]
     public void AttackWindowsOpenTheBladesOnlyInTheMiddleOfTheirStates()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         Run("hold btnDraw", "release btnDraw");
         Run("anim Ninja 3 Attack1 Attack1 0.2", "wait 0.02");
         Assert.False(Blade("Ninja", "sword_Hand"));
@@ -234,7 +227,7 @@ public class FightTests : HostTest
     [Fact]
     public void TheSharedBladeHitsFor39WithTwoSwordsAnd14AloneAndOnlyMeleeHitsChargeThePowerButton()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         Run("call Ninja NewControl switchWeapon two_handed_swords", "hold btnDraw", "release btnDraw");
         BossComes();
         Swing("Attack2");
@@ -252,7 +245,7 @@ public class FightTests : HostTest
     [Fact]
     public void AHitLeavingAnEnemyOneHitFromDeathSetsUpFatalityOneWhoseNextHitKillsAfterItsCamera()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         BossComes();
         Run("call Boss_L1 DoneEnemyAI getHit 50");
         Assert.Equal(0f, C<Animator>("Boss_L1").GetLayerWeight(3));
@@ -283,7 +276,7 @@ public class FightTests : HostTest
     [Fact]
     public void AGuardSeesOnlyInsideHisConeWithinTenUnitsAndNotThroughWallsAndReachesAtTwoAndAHalf()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         DoneEnemySight boss = C<DoneEnemySight>("Boss_L1");
         Run("wait 1");   // walking toward -z
         float z = Z("Boss_L1");
@@ -315,7 +308,7 @@ public class FightTests : HostTest
     [Fact]
     public void AGuardPatrolsHisWayPointsInTurnWaitingAtEachAndWrapsToTheFirst()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         Run("wait 1.6");
         Assert.InRange(Z("Boss_L1"), 43f, 43.5f);   // at wayPoint1 (z 43) since 1.3 s
         Run("wait 0.5");
@@ -331,7 +324,7 @@ public class FightTests : HostTest
     [Fact]
     public void APistolGuardFiresEveryTwoRealSecondsEvenInSlowMotion()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         BossComes();   // the pistol guard is 6 units off
         Run("click btnAttackP");   // fatality 2: time runs at 0.2
         Assert.Equal(0.2f, Time.timeScale);
@@ -348,7 +341,7 @@ public class FightTests : HostTest
     [Fact]
     public void AStarIsSpentOnlyWhenItLaunchesAtSomethingAndStarsComeAtMostOneARealSecond()
     {
-        Fight("pref TUTORIALINDEX 5");
+        Mission("pref TUTORIALINDEX 5");
         BossComes();
         Run("call Ninja NewControl switchWeapon star", "hold btnDraw", "release btnDraw", "wait 0.5");
         Run("move PlayerCamera 100 1 0", "hold btnAttack", "release btnAttack", "wait 0.5");
@@ -365,7 +358,7 @@ public class FightTests : HostTest
     [Fact]
     public void TheWalkToPointActsOnlyOnTheWalkStepAndTheTutorialRunsOnlyOnLevelOneUntilFinished()
     {
-        Fight();
+        Mission();
         Run("move Ninja 0 0 15", "wait 0.1");
         Assert.Equal("camHint", Hint());
         Assert.Null(Find("Guard_L1_1"));

@@ -22,4 +22,11 @@ public abstract class HostTest
     protected static bool Active(string name) { return Find(name) != null; }
     protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
     protected static string Scene() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+
+    /// <summary>Sets saved values (pref lines), then starts the mission (GamePlayNew2).</summary>
+    protected void Mission(params string[] prefs)
+    {
+        Run(prefs);
+        Host.Load("GamePlayNew2");
+    }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -253,6 +252,9 @@ public class MenuTests : HostTest
         Load("StoreScene");
         Run("click BuyRemoveAds", "click BuyFullNinjaUpgrade", "click BuyOffer1", "click BuyOffer2", "click BuyXp20000");
         Assert.Equal(9, Log.ToString().Split("refused (unpaid)").Length - 1);
+        // Nor can the player answer for billing, or write a purchase's record.
+        Run("call StoreCanvas StoreScene OnSuccessfullMarketPurchase " + GameConstants.string_Tag_For_InApp_Offer1,
+            "pref " + GameConstants.remove_Ads_Preference_Tag + " 1");
         // Only what the screens save on opening: the first ninja level and the first weapon.
         Assert.Equal(new[] { "two_handed_kamas", "upgrade_level0" }, PlayerPrefs.All().Select(p => p.Key));
     }
@@ -350,7 +352,8 @@ public class MenuTests : HostTest
     [Fact]
     public void Fault4_TheFacebookAdIsNotShownOnceAdsAreRemoved()
     {
-        Load("Mainmenu2", "pref " + GameConstants.remove_Ads_Preference_Tag + " 1");
+        PlayerPrefs.SetInt(GameConstants.remove_Ads_Preference_Tag, 1);
+        Load("Mainmenu2");
         Assert.DoesNotContain("ConfigureFacebookNativeAd", Log.ToString());
     }
 

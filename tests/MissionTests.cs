@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -15,13 +14,6 @@ public class MissionTests : HostTest
 
     static string Text(string name) { return Find(name).GetComponent<Text>().text; }
     static string Sprite(string name) { Image i = Find(name).GetComponent<Image>(); return (i.overrideSprite ?? i.sprite).name; }
-
-    /// <summary>Sets saved values (pref lines), then starts the mission.</summary>
-    void Mission(params string[] prefs)
-    {
-        Run(prefs);
-        Host.Load("GamePlayNew2");
-    }
 
     void Kill(params string[] enemies)
     {
@@ -130,13 +122,13 @@ public class MissionTests : HostTest
         Assert.Contains("purchase of " + GameConstants.string_Tag_For_InApp_Remove_Ads_Preference + " refused (unpaid)", Log.ToString());
 
         Run("click btnRestart", "wait 0.1");
-        Assert.Equal("GamePlayNew2", SceneManager.GetActiveScene().name);
+        Assert.Equal("GamePlayNew2", Scene());
         Assert.False(Active("pauseScreen"));
         Assert.Contains("ShowInterstitial(1)", Log.ToString());
         Assert.Equal(2, Pref("Level"));
 
         Run("click btnPause", "wait 0.1", "click btnMenu");
-        Assert.Equal("RegionSelection", SceneManager.GetActiveScene().name);
+        Assert.Equal("RegionSelection", Scene());
     }
 
     [Fact]
@@ -158,7 +150,7 @@ public class MissionTests : HostTest
         Assert.False(Active("rateUsDlg"));
         Run("click btnGetIt", "wait 0.1");
         Assert.Equal(NewControl.WeaponState.star, LevelSelectionScript.requiredWeaponState);
-        Assert.Equal("weaponSelect", SceneManager.GetActiveScene().name);
+        Assert.Equal("weaponSelect", Scene());
     }
 
     // ---- job 17: ammo ----

@@ -13,13 +13,6 @@ public static partial class Scenes
         Add("Skip_Text", BuildSkipText);
     }
 
-    static Sprite[] ApeSprites(string prefix, int n)
-    {
-        var s = new Sprite[n];
-        for (int i = 0; i < n; i++) s[i] = NewSprite(prefix + i);
-        return s;
-    }
-
     /// <summary>An object with a box collider (a trigger when asked) on the named layer.</summary>
     static BoxCollider ApeBox(GameObject g, Vector3 size, Vector3 center, bool trigger = false, string layer = null)
     {
@@ -30,12 +23,6 @@ public static partial class Scenes
     static Animation ApeAnim(GameObject g, string clip = null, float length = 1f)
     {
         return With<Animation>(g, a => { if (clip != null) a.clip = new AnimationClip { name = clip, length = length }; });
-    }
-
-    /// <summary>A tap button of the 2D screens, in front of its dialog.</summary>
-    static GameObject ApeBtn(string name, Transform parent, float x, float y)
-    {
-        return TapButton(name, parent, x, y).gameObject;
     }
 
     // ---- GamePlay: the ape hunt ----
@@ -75,7 +62,7 @@ public static partial class Scenes
         With<HeroCamera>(ape);
         GameObject apeMesh = Obj("ApeMesh", ape.transform);
         With<SkinnedMeshRenderer>(apeMesh);
-        With<PlayerTextures>(ape, p => { p.NinjaMeshRenderers = new[] { apeMesh }; p.ninjaTextures = new Texture[] { new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D() }; });
+        With<PlayerTextures>(ape, p => { p.NinjaMeshRenderers = new[] { apeMesh }; p.ninjaTextures = new Texture[] { new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D() }; });
         With<GorrilaAnimationSwitcher>(ape, s => s.RandomAnimationNames = new[] { new AnimationClip { name = "Idle Seating" }, new AnimationClip { name = "Chest Beat" } });
         GameObject weapon = Obj("Weapon", ape.transform, 0, 1, 1);
         ApeBox(weapon, new Vector3(0.6f, 0.6f, 0.6f), Vector3.zero, true);
@@ -104,19 +91,17 @@ public static partial class Scenes
         GameObject path = Obj("AnimalPath", null, -30, 0, 0);
         for (int i = 0; i < 3; i++) Obj("Node" + i, path.transform, 0, 0, i * 30);
         With<PathWay>(path);
-        GameObject lion = ApeAnimal("LION", -30, 0, "idle");
-        GameObject gorilla = ApeAnimal("Gorilla", -30, 30, "Idle Seating");
-        GameObject fox = ApeAnimal("Fox", -30, 60, "idle_eat");
+        ApeAnimal("LION", -30, 0, "idle");
+        ApeAnimal("Gorilla", -30, 30, "Idle Seating");
+        ApeAnimal("Fox", -30, 60, "idle_eat");
 
         // HUD: score, pause, help, the objectives dialog, the input bridge, the dialogs.
         GameObject hudRoot = Obj("HUD", null, HudOrigin.x, 0, 0);
         Text scoreText = UiText("ScoreText", hudRoot.transform, "0");
-        GameObject pauseButton = ApeBtn("PauseButton", hudRoot.transform, 7.5f, 4.2f);
-        GameObject helpButton = ApeBtn("HelpButton", hudRoot.transform, 6f, 4.2f);
-        helpButton.SetActive(false);
+        GameObject pauseButton = TapButton("PauseButton", hudRoot.transform, 7.5f, 4.2f).gameObject;
+        GameObject helpButton = Inactive(TapButton("HelpButton", hudRoot.transform, 6f, 4.2f).gameObject);
         DialogButton upgradeHintButton = TapButton("UpgradeHintButton", hudRoot.transform, 4.5f, 4.2f);
-        GameObject gameTimer = Label("TimeDisplay", hudRoot.transform, -6, 4.2f, "").gameObject;
-        gameTimer.SetActive(false);
+        GameObject gameTimer = Inactive(Label("TimeDisplay", hudRoot.transform, -6, 4.2f, "").gameObject);
         GameObject indicator = Obj("DamageIndicator", hudRoot.transform, 0, 3);
         With<DamageIndicator>(indicator);
         SpriteObj("IndicatorSprite", indicator.transform);
@@ -131,15 +116,15 @@ public static partial class Scenes
         GameObject apeTarget = ApeTargetIcon("ApeTarget", objectives.transform);
         GameObject foxTarget = ApeTargetIcon("FoxTarget", objectives.transform);
         GameObject lionTarget = ApeTargetIcon("LionTarget", objectives.transform);
-        GameObject playButton = ApeBtn("PlayButton", objectives.transform, 0, -2);
+        GameObject playButton = TapButton("PlayButton", objectives.transform, 0, -2).gameObject;
 
         GameObject mobileUi = Obj("Mobile_ui", hudRoot.transform);
         GameObject stickBase = SpriteObj("JoystickBase", mobileUi.transform, -6, -3).gameObject;
         GameObject stick = SpriteObj("Joystick", stickBase.transform).gameObject;
         stick.tag = "Joystick";
         With<JoyStick>(stick, j => j.cameraObject = hud.gameObject);
-        GameObject attackButton = ApeBtn("AttackButton", mobileUi.transform, 6, -3);
-        GameObject powerButton = ApeBtn("PowerButton", mobileUi.transform, 4, -3);
+        GameObject attackButton = TapButton("AttackButton", mobileUi.transform, 6, -3).gameObject;
+        GameObject powerButton = TapButton("PowerButton", mobileUi.transform, 4, -3).gameObject;
         With<fill_powerUp>(powerButton);
         GameObject touchPad = Obj("TouchPad", mobileUi.transform);
         With<mobileInputBridge>(mobileUi, m =>
@@ -151,9 +136,9 @@ public static partial class Scenes
 
         GameObject pauseDialog = Obj("PauseDialog", hudRoot.transform, 0, 0, -1);
         Label("PausedTitle", pauseDialog.transform, 0, 2, "Paused");
-        GameObject restartButton = ApeBtn("RestartButton", pauseDialog.transform, -2.5f, 0);
-        GameObject resumeButton = ApeBtn("ResumeButton", pauseDialog.transform, 0, 0);
-        GameObject menuButton = ApeBtn("MainMenuButton", pauseDialog.transform, 2.5f, 0);
+        GameObject restartButton = TapButton("RestartButton", pauseDialog.transform, -2.5f, 0).gameObject;
+        GameObject resumeButton = TapButton("ResumeButton", pauseDialog.transform, 0, 0).gameObject;
+        GameObject menuButton = TapButton("MainMenuButton", pauseDialog.transform, 2.5f, 0).gameObject;
         pauseDialog.SetActive(false);
 
         GameObject tutorial = SpriteObj("TutorialDialog", hudRoot.transform, 0, 1).gameObject;
@@ -165,8 +150,7 @@ public static partial class Scenes
 
         // The upgrade hint and its not-enough-XP dialog; the in-game store is a placeholder screen here.
         GameObject hint = Obj("UpgradeHintDialog", hudRoot.transform, 0, 0, -2);
-        GameObject storeObject = Obj("InGameStore", hudRoot.transform);
-        storeObject.SetActive(false);
+        GameObject storeObject = Inactive(Obj("InGameStore", hudRoot.transform));
         GameObject notEnough = Obj("NotEnoughDialog", hint.transform);
         GameObject updateLabel = Label("UpdateLabel", hint.transform, 0, 2.5f, "Upgrade your ape").gameObject;
         With<XpPointScript>(hint, x => x.XpPoints = new float[] { 0, 1000, 3000, 6000, 10000 });
@@ -178,7 +162,7 @@ public static partial class Scenes
             u.XpText = Label("HintXpText", hint.transform, 0, 1);
             u.TotalXpText = Label("HintTotalXpText", hint.transform, 0, 0);
             u.UpdateLabelObject = updateLabel;
-            u.ninjaSprites = ApeSprites("ape_upgrade_", 5);
+            u.ninjaSprites = Sprites("ape_upgrade_", 5, 0);
             u.selectedNinjaSprite = SpriteObj("UpgradeSprite", hint.transform, -3, 1).gameObject;
             u.xpPointScript = hint.GetComponent<XpPointScript>();
             u.playerTextureScript = ape.GetComponent<PlayerTextures>();
@@ -337,16 +321,13 @@ public static partial class Scenes
 
     static void BuildApeGameOver()
     {
-        Camera cam = HudCamera(true);
-        With<AudioSource>(cam.gameObject);
+        Camera cam = MenuCamera();
         GameObject root = Obj("GameOverScreen", null, HudOrigin.x, 0, 0);
-        GameObject crash = Label("CrashPanel", root.transform, 0, 3, "Game over").gameObject;
-        GameObject timeUp = Label("TimeUpPanel", root.transform, 0, 3, "Time up").gameObject;
-        GameObject complete = Label("LevelCompletePanel", root.transform, 0, 3, "Level complete").gameObject;
-        crash.SetActive(false); timeUp.SetActive(false); complete.SetActive(false);
+        GameObject crash = Inactive(Label("CrashPanel", root.transform, 0, 3, "Game over").gameObject);
+        GameObject timeUp = Inactive(Label("TimeUpPanel", root.transform, 0, 3, "Time up").gameObject);
+        GameObject complete = Inactive(Label("LevelCompletePanel", root.transform, 0, 3, "Level complete").gameObject);
         SpriteObj("LevelComplete", root.transform, 0, 2);
-        GameObject loading = Label("Loading", root.transform, 0, 0, "Loading...").gameObject;
-        loading.SetActive(false);
+        GameObject loading = Inactive(Label("Loading", root.transform, 0, 0, "Loading...").gameObject);
         TextMesh xp = Label("XpText", root.transform, -3, 1, "0");
         TextMesh time = Label("TimeText", root.transform, 0, 1);
         TextMesh level = Label("LevelText", root.transform, 3, 1);
@@ -379,7 +360,7 @@ public static partial class Scenes
         With<GameOverScript>(Obj("GameOverManager"), g =>
         {
             g.crash = crash; g.timeUp = timeUp; g.levelComplete = complete; g.alertDialog = alert; g.iconRenderer = icon;
-            g.alertNotNowButton = notNow; g.alertGotItButton = gotIt; g.weaponsIcons = ApeSprites("weapon_icon_", 5);
+            g.alertNotNowButton = notNow; g.alertGotItButton = gotIt; g.weaponsIcons = Sprites("weapon_icon_", 5, 0);
             g.buttons = buttons; g.restartButton = restart; g.mainMenuButton = menu; g.nextButton = next; g.removeadsButton = removeAds;
             g.loading = loading; g.xpPointsText = xp; g.timeTxt = time.gameObject; g.levelTxt = level.gameObject;
             g.dialog = rate; g.dialogYesButton = yes; g.dialogNoButton = no; g.camera = cam.gameObject;
@@ -411,12 +392,10 @@ public static partial class Scenes
 
     static void BuildSkipText()
     {
-        Camera cam = HudCamera(true);
-        With<AudioSource>(cam.gameObject);
+        MenuCamera();
         GameObject root = Obj("Intro", null, HudOrigin.x, 0, 0);
         Label("Story", root.transform, 0, 2, "The hunters took the forest. The ape takes it back.");
-        GameObject loading = Label("Loading", root.transform, 0, 0, "Loading...").gameObject;
-        loading.SetActive(false);
+        GameObject loading = Inactive(Label("Loading", root.transform, 0, 0, "Loading...").gameObject);
         TextMesh skip = Label("Skip", root.transform, 6, -4, "Skip");
         With<BoxCollider>(skip.gameObject);
         With<Skip_Text>(skip.gameObject, s => s.loading = loading);

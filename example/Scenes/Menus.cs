@@ -18,21 +18,6 @@ public static partial class Scenes
         Add("Level Selection", () => { MenuCamera(); With<LevelSelectionScript>(Obj("LevelSelection")); });
     }
 
-    /// <summary>The menus' camera: main and HUD at HudOrigin, with the click sound's AudioSource.</summary>
-    static Camera MenuCamera()
-    {
-        Camera cam = HudCamera(true);
-        With<AudioSource>(cam.gameObject);
-        return cam;
-    }
-
-    static Sprite[] Sprites(string prefix, int count)
-    {
-        var s = new Sprite[count];
-        for (int i = 0; i < count; i++) s[i] = NewSprite(prefix + (i + 1));
-        return s;
-    }
-
     /// <summary>The not-enough-XP dialog with its Buy more XP and Dismiss buttons.</summary>
     static GameObject NotEnoughDialog(Transform screen, out DialogButton buyMore, out DialogButton dismiss)
     {
@@ -282,11 +267,7 @@ public static partial class Scenes
             info.zbIndex = d;
         }
 
-        GameObject rate = Obj("RateUsDialog", c);
-        rateUsDialog dialog = With<rateUsDialog>(rate, r => { r.audioSource = cam.GetComponent<AudioSource>(); r.clciksound = Clip("click"); });
-        UiText("RateUsText", rate.transform, "Enjoying the game? Rate us!");
-        UiButton("btnRateUs", rate.transform, () => dialog.onButtonClick("btnRateUs"));
-        UiButton("btnLater", rate.transform, () => dialog.onButtonClick("btnLater"));
+        RateUsDialog(Obj("RateUsDialog", c), cam.GetComponent<AudioSource>(), "click", "Enjoying the game? Rate us!");
 
         GameObject admob = Obj("AdmobNativeAd", c);
         With<RectTransform>(admob); With<CanvasRenderer>(admob);

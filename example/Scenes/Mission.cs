@@ -4,7 +4,6 @@
 // in-game store, the rank banner and dialog, the upgrade hint and the tutorial.
 // Names: Ninja (at the origin, facing +z), CameraRig/PlayerCamera; level n's major target Boss_Ln in
 // Enemies_Ln and its guards Guard_Ln_1 (blade) and Guard_Ln_2 (pistol) in Guards_Ln, 40 units ahead.
-using System;
 using System.Linq;
 using Invector.CharacterController;
 using UnityEngine;
@@ -18,19 +17,12 @@ public static partial class Scenes
     // The project's layers as the scripts use them: the ninja on 8 (NewControl puts thrown stars on 16
     // and stops 8 and 16 colliding), the guards' bodies and sight spheres, the two hit-takers, the guards' blades.
     // The ninja's hit-taker is on Ignore Raycast (2): a guard's sight ray must meet the ninja himself (DoneEnemySight).
-    public const int PlayerLayer = 8, EnemyLayer = 20, PlayerHitTakerLayer = 2, EnemyHitTakerLayer = 22, EnemyWeaponLayer = 23;
+    const int PlayerLayer = 8, EnemyLayer = 20, PlayerHitTakerLayer = 2, EnemyHitTakerLayer = 22, EnemyWeaponLayer = 23;
 
     static partial void RegisterMission()
     {
         Add("GamePlayNew2", BuildMission);
     }
-
-    static Sprite[] MissionSprites(string prefix, int count)
-    {
-        return Enumerable.Range(1, count).Select(i => NewSprite(prefix + i)).ToArray();
-    }
-
-    static GameObject MissionInactive(GameObject g) { g.SetActive(false); return g; }
 
     /// <summary>A weapon mesh: a renderer, and for a blade a trigger box (off until its attack window),
     /// its hit power and the trail child the scripts switch on.</summary>
@@ -43,7 +35,7 @@ public static partial class Scenes
         {
             With<BoxCollider>(g, c => { c.isTrigger = true; c.enabled = false; c.size = new Vector3(0.2f, 0.2f, 1.2f); });
             With<NinjaWeaponHitPower>(g, p => p.hitPower = hitPower);
-            With<XWeaponTrail>(MissionInactive(Obj("trail", g.transform)));
+            With<XWeaponTrail>(Inactive(Obj("trail", g.transform)));
         }
         return g;
     }
@@ -64,7 +56,7 @@ public static partial class Scenes
         Physics.IgnoreLayerCollision(EnemyLayer, PlayerHitTakerLayer);
 
         // Prefabs the scripts copy (blood, block sparks), kept off the stage.
-        GameObject prefabs = MissionInactive(Obj("Prefabs"));
+        GameObject prefabs = Inactive(Obj("Prefabs"));
         GameObject blood = Obj("Blood", prefabs.transform);
         With<AudioSource>(blood);
         With<AS_SoundOnHit>(blood, h => h.Sounds = new[] { Clip("hit_1"), Clip("hit_2"), Clip("hit_3") });
@@ -101,7 +93,7 @@ public static partial class Scenes
         // The XP pop-up camera and its flashing "+N".
         GameObject xpCam = Obj("xpScoreCamera", null, 0, 50, 0);
         With<Camera>(xpCam, c => c.depth = 2);
-        GameObject flash = MissionInactive(Obj("FlashText", xpCam.transform, 0, 0, 5));
+        GameObject flash = Inactive(Obj("FlashText", xpCam.transform, 0, 0, 5));
         With<TextMesh>(flash);
         With<FlashText>(flash, f => f.enabled = false);
 
@@ -141,7 +133,7 @@ public static partial class Scenes
         With<NinjaWeaponHitPower>(arrow, p => p.hitPower = 35);
         GameObject arrowMesh = Obj("arrow_mesh", arrow.transform);
         With<MeshRenderer>(arrowMesh);
-        With<XWeaponTrail>(MissionInactive(Obj("trail", arrowMesh.transform)));
+        With<XWeaponTrail>(Inactive(Obj("trail", arrowMesh.transform)));
         weapons.arrow_object = arrow;
         GameObject arrowHolster = Obj("arrow_Holster", ninja.transform, -0.2f, 1.4f, -0.2f);
         With<MeshRenderer>(Obj("arrow_mesh", arrowHolster.transform));
@@ -197,7 +189,7 @@ public static partial class Scenes
         // The ammo panel under its WeaponSelection parent; the panel shows with bow or stars.
         GameObject weaponSelection = Obj("WeaponSelection", hud.transform);
         With<WeaponSelection>(weaponSelection, w => w.player = ninja);
-        GameObject ammoObj = MissionInactive(Obj("ammo_panel", weaponSelection.transform));
+        GameObject ammoObj = Inactive(Obj("ammo_panel", weaponSelection.transform));
         ammo_pannel ammo = With<ammo_pannel>(ammoObj);
         ammo.amo_name = UiText("amo_name", ammoObj.transform);
         ammo.amo_val_text = UiText("amo_val_text", ammoObj.transform);
@@ -256,7 +248,7 @@ public static partial class Scenes
         // ---- the rank banner and its dialog ----
         GameObject dialogs = Obj("GUI_Dialogs", null, HudOrigin.x, HudOrigin.y, HudOrigin.z);
         With<Canvas>(dialogs, c => c.sortingOrder = 10);
-        GameObject barObj = MissionInactive(Obj("achievementBar", dialogs.transform));
+        GameObject barObj = Inactive(Obj("achievementBar", dialogs.transform));
         achievementBar rankBar = With<achievementBar>(barObj);
         rankBar.mGameManager = manager;
         rankBar.bg = UiImage("bg", barObj.transform, "rank_bar_bg").gameObject;
@@ -264,19 +256,19 @@ public static partial class Scenes
         rankBar.bar = UiImage("bar", barObj.transform, "rank_bar").gameObject;
         rankBar._rank = UiImage("rank", barObj.transform, "rank");
         rankBar.rank = rankBar._rank.gameObject;
-        rankBar.ranksImgs = MissionSprites("rank_", 9);
+        rankBar.ranksImgs = Sprites("rank_", 9);
         rankBar.gamePlayMusic = music;
         manager._achievementBar = rankBar;
 
-        GameObject dlgObj = MissionInactive(Obj("AchievementDlg", dialogs.transform));
+        GameObject dlgObj = Inactive(Obj("AchievementDlg", dialogs.transform));
         GameObject dlgBg = UiImage("bg", dlgObj.transform, "achievement_bg").gameObject;
         With<Animator>(dlgBg);
         AchievementDlg rankDlg = With<AchievementDlg>(dlgObj);
         rankDlg.mGameManager = manager;
         rankDlg.imgTxt1 = UiImage("imgTxt1", dlgBg.transform);
         rankDlg.imgTxtVal = UiImage("imgTxtVal", dlgBg.transform);
-        rankDlg.imgTexts = MissionSprites("rank_title_", 9);
-        rankDlg.imgTxtVals = MissionSprites("rank_reward_", 9);
+        rankDlg.imgTexts = Sprites("rank_title_", 9);
+        rankDlg.imgTxtVals = Sprites("rank_reward_", 9);
         rankDlg.btnClickSound = Clip("button_click");
         rankDlg.gamePlaySource = music;
         UiButton("btnClaim", dlgBg.transform, () => rankDlg.BtnClicked("btnClaim"));
@@ -286,7 +278,7 @@ public static partial class Scenes
         GameObject store = MissionStore(hud, miniMap, mobile);
 
         // ---- the pause, complete and failed window, with its rate-us and alert dialogs ----
-        GameObject pauseObj = MissionInactive(Obj("pauseScreen", dialogs.transform));
+        GameObject pauseObj = Inactive(Obj("pauseScreen", dialogs.transform));
         pauseScreenNew pause = With<pauseScreenNew>(pauseObj);
         pause.gameManager = manager;
         pause.miniMapObject = miniMap;
@@ -305,11 +297,11 @@ public static partial class Scenes
         pause.titlePause = NewSprite("title_paused");
         pause.titleCompleted = NewSprite("title_completed");
         pause.titleFailed = NewSprite("title_failed");
-        pause.txtPausedQuote = MissionSprites("quote_paused_", 5);
-        pause.txtCompletedQuote = MissionSprites("quote_completed_", 5);
-        pause.txtFailedQuote = MissionSprites("quote_failed_", 5);
-        pause.enemyPicturesColor = MissionSprites("enemy_color_", 5);
-        pause.enemyPicturesBW = MissionSprites("enemy_bw_", 5);
+        pause.txtPausedQuote = Sprites("quote_paused_", 5);
+        pause.txtCompletedQuote = Sprites("quote_completed_", 5);
+        pause.txtFailedQuote = Sprites("quote_failed_", 5);
+        pause.enemyPicturesColor = Sprites("enemy_color_", 5);
+        pause.enemyPicturesBW = Sprites("enemy_bw_", 5);
         foreach (string b in new[] { "btnMenu", "btnRestart", "btnResume", "btnNext", "btnXpPlus", "btnRemoveAds" })
         {
             string name = b;
@@ -321,16 +313,12 @@ public static partial class Scenes
         }
         manager.pauseScreen = pauseObj;
 
-        GameObject rateObj = MissionInactive(Obj("rateUsDlg", dialogs.transform));
-        rateUsDialog rate = With<rateUsDialog>(rateObj, r => { r.clciksound = Clip("button_click"); r.audioSource = music; });
-        UiButton("btnRateUs", rateObj.transform, () => rate.onButtonClick("btnRateUs"));
-        UiButton("btnLater", rateObj.transform, () => rate.onButtonClick("btnLater"));
-        pause.rateUsDlg = rateObj;
+        pause.rateUsDlg = RateUsDialog(Inactive(Obj("rateUsDlg", dialogs.transform)), music, "button_click").gameObject;
 
-        GameObject alertObj = MissionInactive(Obj("alertDlg", dialogs.transform));
+        GameObject alertObj = Inactive(Obj("alertDlg", dialogs.transform));
         alert_dialog alert = With<alert_dialog>(alertObj, a =>
         {
-            a.gameManager = manager; a.txtSprites = MissionSprites("alert_text_", 5); a.iconSprites = MissionSprites("alert_icon_", 5);
+            a.gameManager = manager; a.txtSprites = Sprites("alert_text_", 5); a.iconSprites = Sprites("alert_icon_", 5);
         });
         alert.imgDlgIcn = UiImage("imgDlgIcn", alertObj.transform).gameObject;
         alert.imgDlgTxt = UiImage("imgDlgTxt", alertObj.transform).gameObject;
@@ -339,7 +327,7 @@ public static partial class Scenes
         pause.alertDlg = alertObj;
 
         // ---- the ammo buy dialog ----
-        GameObject buyObj = MissionInactive(Obj("BuyArrowsDialog", dialogs.transform));
+        GameObject buyObj = Inactive(Obj("BuyArrowsDialog", dialogs.transform));
         BuyArrowsDialog buy = With<BuyArrowsDialog>(buyObj, d =>
         {
             d.gameManager = manager; d.storeObject = store; d.msgArrows = NewSprite("msg_arrows"); d.msgShurikens = NewSprite("msg_shurikens");
@@ -356,7 +344,7 @@ public static partial class Scenes
         // ---- the upgrade hint and the no-more-XP dialog ----
         GameObject xpPrices = Obj("XpPoints");
         XpPointScript prices = With<XpPointScript>(xpPrices, x => x.XpPoints = new float[] { 0, 1000, 2500, 4000, 6000, 8000 });
-        GameObject noXpObj = MissionInactive(Obj("NoMoreXPDlgNew", dialogs.transform));
+        GameObject noXpObj = Inactive(Obj("NoMoreXPDlgNew", dialogs.transform));
         NoMoreXPDlgNew noXp = With<NoMoreXPDlgNew>(noXpObj, d => d.storeSceneGameObject = store);
         UiButton("btnbuyXp", noXpObj.transform, () => noXp.onButtonClick("btnbuyXp"));
         UiButton("btnDismiss", noXpObj.transform, () => noXp.onButtonClick("btnDismiss"));
@@ -365,7 +353,7 @@ public static partial class Scenes
         GameObject hintObj = Obj("upgradeHintDlgNew", dialogs.transform);
         upgradeHintDlgNew hint = With<upgradeHintDlgNew>(hintObj, h =>
         {
-            h.gameManager = manager; h.NotEnoughDialog = noXpObj; h.ninjaSprites = MissionSprites("ninja_upgrade_", 6);
+            h.gameManager = manager; h.NotEnoughDialog = noXpObj; h.ninjaSprites = Sprites("ninja_upgrade_", 6);
             h.xpPointScript = prices; h.PLayer = ninja;
         });
         hint.ninjaImg = UiImage("ninjaImg", hintObj.transform);
@@ -374,7 +362,7 @@ public static partial class Scenes
         UiButton("btnUpgrade", hintObj.transform, () => hint.onButtonClick("btnUpgrade"));
         UiButton("btnNotNow", hintObj.transform, () => hint.onButtonClick("btnNotNow"));
 
-        GameObject revive = MissionInactive(Obj("ReviveDlg", dialogs.transform));
+        GameObject revive = Inactive(Obj("ReviveDlg", dialogs.transform));
         manager.dlg_revive = With<ReviveDlg>(revive);
 
         // ---- the tutorial (level 1 only, until finished) ----
@@ -451,7 +439,7 @@ public static partial class Scenes
     /// its screen is the store's own (Menus' StoreUi), and Back hides it.</summary>
     static GameObject MissionStore(GameObject hud, GameObject miniMap, GameObject mobile)
     {
-        GameObject root = MissionInactive(Obj("GamePlayStoreSceneObject", null, HudOrigin.x, HudOrigin.y, HudOrigin.z));
+        GameObject root = Inactive(Obj("GamePlayStoreSceneObject", null, HudOrigin.x, HudOrigin.y, HudOrigin.z));
         With<GamePlayStoreSceneObject>(root, s => { s.GUI_2d = hud; s.MiniMapObject = miniMap; });
         StoreUi(Obj("StoreScene", root.transform)).mobileUIObject = mobile;
         return root;

@@ -44,6 +44,9 @@ public static partial class Scenes
         return g;
     }
 
+    /// <summary>Sets g inactive (before anything is added to it) and returns it.</summary>
+    static GameObject Inactive(GameObject g) { g.SetActive(false); return g; }
+
     public static T With<T>(GameObject g, Action<T> init = null) where T : Component
     {
         T c = g.AddComponent<T>();
@@ -66,8 +69,24 @@ public static partial class Scenes
         return cam;
     }
 
+    /// <summary>The menus' camera (also Game Over's and Skip_Text's): main and HUD at HudOrigin, with the click sound's AudioSource.</summary>
+    static Camera MenuCamera()
+    {
+        Camera cam = HudCamera(true);
+        With<AudioSource>(cam.gameObject);
+        return cam;
+    }
+
     public static Sprite NewSprite(string name) { return new Sprite { name = name }; }
     public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
+
+    /// <summary>count placeholder sprites named prefix + number, numbered from first.</summary>
+    static Sprite[] Sprites(string prefix, int count, int first = 1)
+    {
+        var s = new Sprite[count];
+        for (int i = 0; i < count; i++) s[i] = NewSprite(prefix + (first + i));
+        return s;
+    }
 
     /// <summary>A sprite with a blank placeholder of that name.</summary>
     public static SpriteRenderer SpriteObj(string name, Transform parent, float x = 0, float y = 0, string sprite = null)
@@ -112,5 +131,16 @@ public static partial class Scenes
     public static HoldButton HoldBtn(string name, Transform parent, Action down, Action up)
     {
         return With<HoldButton>(Obj(name, parent), h => { h.down = down; h.up = up; });
+    }
+
+    /// <summary>The rate-us dialog on g: rateUsDialog with its audio source and click sound, the text
+    /// RateUsText when given, and the btnRateUs and btnLater buttons bound to onButtonClick.</summary>
+    static rateUsDialog RateUsDialog(GameObject g, AudioSource audio, string clickClip, string text = null)
+    {
+        rateUsDialog dialog = With<rateUsDialog>(g, r => { r.audioSource = audio; r.clciksound = Clip(clickClip); });
+        if (text != null) UiText("RateUsText", g.transform, text);
+        UiButton("btnRateUs", g.transform, () => dialog.onButtonClick("btnRateUs"));
+        UiButton("btnLater", g.transform, () => dialog.onButtonClick("btnLater"));
+        return dialog;
     }
 }

@@ -366,6 +366,7 @@ namespace UnityEngine
         object waitFor;
         float wakeTime;
         internal bool done;
+        int lastFrame = -1;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -375,6 +376,8 @@ namespace UnityEngine
         internal void Stop() { done = true; owner.coroutines.Remove(this); }
         internal bool Ready()
         {
+            // A coroutine that ran this frame (just started, say) goes on in a later one, as in the engine.
+            if (lastFrame == Time.frameCount) return false;
             if (waitFor is WaitForSeconds) return Time.time >= wakeTime;
             if (waitFor is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= wakeTime;
             if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
@@ -383,6 +386,7 @@ namespace UnityEngine
         }
         internal void Advance()
         {
+            lastFrame = Time.frameCount;
             try
             {
                 while (stack.Count > 0)
