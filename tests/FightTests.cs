@@ -18,7 +18,7 @@ public class FightTests : HostTest
     static bool Shown(string path) { return C<Renderer>(path).enabled; }
     static bool Dead(string enemy) { return C<Animator>(enemy).GetBool("dead"); }
     static float Z(string name) { return Find(name).transform.position.z; }
-    static string Hint() { foreach (Transform t in Find("TutorialHandler").transform) if (t.gameObject.activeSelf) return t.name; return null; }
+    static string Hint() { foreach (Transform t in Find("TutorialHandler").transform) if (t.gameObject.activeSelf && t.GetComponent<Button>() == null) return t.name; return null; }
 
     /// <summary>The ninja steps in front of the boss of level 1, who sees him, comes and stands in reach.</summary>
     void BossComes() { Run("move Ninja 0 0 41", "wait 1.5"); }
@@ -162,8 +162,7 @@ public class FightTests : HostTest
         Run("move Ninja 0 0 25", "wait 0.5");
         Assert.InRange(C<TPCamera>("PlayerCamera").mouseX, 5f, 45f);
 
-        // The hint's own dismissal (a scene binding) moves on to the walk hint.
-        Run("call TutorialHandler TutorialStatesHandler TuTorialIndex 2");
+        Run("click btnWeaponHintOk");
         Assert.Equal("joyStickHint", Hint());
         Assert.Null(Find("Guard_L1_1"));
         Run("move Ninja 0 0 15", "wait 0.1");
@@ -175,7 +174,7 @@ public class FightTests : HostTest
         Run("move Ninja -6 0 34", "wait 1.5", "anim Guard_L1_1 1 Attack attack 0.2", "wait 0.6");
         Assert.Equal("blockHint", Hint());
 
-        Run("call TutorialHandler TutorialStatesHandler saveProgressAndHide");
+        Run("click btnSkipTutorial");
         Assert.Null(Find("TutorialHandler"));
         Assert.Equal(5, PlayerPrefs.GetInt("TUTORIALINDEX"));
 

@@ -373,6 +373,9 @@ public static partial class Scenes
         tutorial.joyStickHint = UiText("joyStickHint", tutorialObj.transform, "Walk to the marked place").gameObject;
         tutorial.blockHint = UiText("blockHint", tutorialObj.transform, "Hold block to stop the blows").gameObject;
         tutorial.attackHint = UiText("attackHint", tutorialObj.transform, "Attack!").gameObject;
+        // The weapon hint's OK moves on to the walk hint; Skip ends the tutorial for good.
+        UiButton("btnWeaponHintOk", tutorial.weaponHint.transform, () => tutorial.TuTorialIndex = 2);
+        UiButton("btnSkipTutorial", tutorialObj.transform, tutorial.saveProgressAndHide);
         GameObject target = Obj("roundTargetPlace", null, 0, 0, 15);
         With<BoxCollider>(target, c => { c.isTrigger = true; c.size = new Vector3(3, 2, 3); });
         With<TutorialWalkToPoint>(target, w => { w.enemyGuard1 = firstGuards[0]; w.tutorialHandler = tutorial; w.playerHealth = health; });
