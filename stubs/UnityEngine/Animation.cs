@@ -1,7 +1,7 @@
 // Stand-in for the game engine's (Unity's) animation. The game's animator controllers and clips are
 // missing assets, so an Animator keeps its parameters and layer weights, and per layer a current state
 // (name, tag, normalized time advancing with scaled time) that changes only when the host or a test
-// sets it (SetState) or a script plays one. Legacy Animation plays a named clip for its length, then stops.
+// sets it (SetState). Legacy Animation plays a named clip for its length, then stops.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,16 +13,11 @@ namespace UnityEngine
         internal string fullName, shortName, tag;
         internal float time, stateLength;
         public float normalizedTime { get { return time; } }
-        public float length { get { return stateLength; } }
         public int fullPathHash { get { return Animator.StringToHash(fullName); } }
         public int nameHash { get { return fullPathHash; } }
-        public int shortNameHash { get { return Animator.StringToHash(shortName); } }
-        public int tagHash { get { return Animator.StringToHash(tag); } }
         public bool IsName(string name) { return name == shortName || name == fullName; }
         public bool IsTag(string t) { return t == tag; }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
@@ -30,8 +25,6 @@ namespace UnityEngine
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
         readonly Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
         public float speed = 1f;
-        public bool applyRootMotion;
-        public RuntimeAnimatorController runtimeAnimatorController;
         public bool isInitialized { get { return isActiveAndEnabled; } }
 
         /// <summary>A stable hash of the name, the same for the same text.</summary>
@@ -48,19 +41,13 @@ namespace UnityEngine
         public bool GetBool(int id) { object v; return parameters.TryGetValue(id, out v) && v is bool && (bool)v; }
         public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { parameters[id] = value; }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(StringToHash(name), value, dampTime, deltaTime); }
         /// <summary>Moves the value toward the target, reaching it over about dampTime.</summary>
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
         {
             float cur = GetFloat(id);
             parameters[id] = dampTime <= 0f ? value : cur + (value - cur) * Mathf.Clamp01(deltaTime / dampTime);
         }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { object v; return parameters.TryGetValue(id, out v) && v is float ? (float)v : 0f; }
-        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(StringToHash(name), out v) && v is int ? (int)v : 0; }
-        public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(StringToHash(name)); }
 
         public void SetLayerWeight(int layer, float weight) { weights[layer] = weight; }
         public float GetLayerWeight(int layer) { float w; return weights.TryGetValue(layer, out w) ? w : layer == 0 ? 1f : 0f; }
@@ -70,7 +57,6 @@ namespace UnityEngine
             AnimatorStateInfo s;
             return states.TryGetValue(layer, out s) ? s : new AnimatorStateInfo { fullName = "", shortName = "", tag = "", stateLength = 1f };
         }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { fullName = "", shortName = "", tag = "" }; }
 
         /// <summary>Stand-in for the missing controller: puts the layer in a state ("Name" or "Layer.Name"),
         /// with a tag and a normalized time; the time then advances one per second of scaled time.</summary>
@@ -81,15 +67,6 @@ namespace UnityEngine
             string full = dot >= 0 ? state : (layer == 0 ? "Base Layer" : "Layer" + layer) + "." + state;
             states[layer] = new AnimatorStateInfo { fullName = full, shortName = shortName, tag = stateTag ?? "", time = normalizedTime, stateLength = 1f };
         }
-        public void Play(string stateName) { Play(stateName, 0, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            int l = layer < 0 ? 0 : layer;
-            SetState(l, stateName, GetCurrentAnimatorStateInfo(l).tag, normalizedTime);
-        }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName, 0, 0f); }
-        public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
         public void SetIKPosition(AvatarIKGoal goal, Vector3 position) { }
 
@@ -103,16 +80,15 @@ namespace UnityEngine
             }
         }
     }
-    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
+    public enum AvatarIKGoal { RightHand }
 
     public class AnimationClip : Object
     {
         public float length = 1f;
         public WrapMode wrapMode;
     }
-    public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
+    public enum WrapMode { Default, Loop, PingPong }
     public enum QueueMode { CompleteOthers, PlayNow }
-    public enum PlayMode { StopSameLayer, StopAll }
 
     public class AnimationState
     {
@@ -121,7 +97,6 @@ namespace UnityEngine
         public float time;
         public float length = 1f;
         public WrapMode wrapMode;
-        public float normalizedTime { get { return time / length; } set { time = value * length; } }
     }
 
     public class Animation : Behaviour
@@ -157,9 +132,7 @@ namespace UnityEngine
             current.time = 0f;
             return true;
         }
-        public bool Play(string name, PlayMode mode) { return Play(name); }
         public void CrossFade(string name) { Play(name); }
-        public void CrossFade(string name, float fadeLength) { Play(name); }
         public void PlayQueued(string name) { PlayQueued(name, QueueMode.CompleteOthers); }
         public void PlayQueued(string name, QueueMode mode)
         {
@@ -167,8 +140,6 @@ namespace UnityEngine
             else queue.Enqueue(name);
         }
         public void Stop() { current = null; queue.Clear(); }
-        public void Stop(string name) { if (IsPlaying(name)) Stop(); }
-        public void AddClip(AnimationClip c, string name) { clipStates[name] = new AnimationState { name = name, length = c.length, wrapMode = c.wrapMode }; }
 
         void Start() { if (playAutomatically && clip != null && current == null) Play(); }
         void Update()

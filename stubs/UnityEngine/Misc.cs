@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
@@ -39,8 +38,8 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, Tab, Alpha0, Alpha1, Alpha2, Alpha3, A, D, S, W, UpArrow, DownArrow, LeftArrow, RightArrow }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Escape }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -55,7 +54,7 @@ namespace UnityEngine
     public static class Input
     {
         static bool held, down, up;
-        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; private set; }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
@@ -64,8 +63,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-        public static float GetAxis(string axis) { return 0f; }
 
         /// <summary>Host: the pointer's screen position and whether it is pressed, for the next frame.</summary>
         public static void SetPointer(Vector2 position, bool pressed)
@@ -76,22 +73,22 @@ namespace UnityEngine
             held = pressed;
         }
         /// <summary>Host: the key is down on the next frame and up on the one after.</summary>
-        public static void PressKey(KeyCode key) { keysDown.Add(key); keysHeld.Add(key); }
+        public static void PressKey(KeyCode key) { keysDown.Add(key); }
         internal static void EndFrame()
         {
             down = false; up = false;
             keysUp.Clear();
-            foreach (KeyCode k in keysDown) { keysHeld.Remove(k); keysUp.Add(k); }
+            foreach (KeyCode k in keysDown) { keysUp.Add(k); }
             keysDown.Clear();
         }
         internal static void Reset()
         {
             held = down = up = false; mousePosition = Vector3.zero;
-            keysDown.Clear(); keysUp.Clear(); keysHeld.Clear();
+            keysDown.Clear(); keysUp.Clear();
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -101,7 +98,6 @@ namespace UnityEngine
         /// <summary>There is no network here.</summary>
         public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
         public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
@@ -110,10 +106,8 @@ namespace UnityEngine
         /// <summary>Where Debug lines go; the host and tests may read them.</summary>
         public static Action<string> Output = Console.WriteLine;
         public static void Log(object message) { Output(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
         public static void LogException(Exception e) { Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -146,18 +140,11 @@ namespace UnityEngine
             string v; int i;
             return Values.TryGetValue(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? i : defaultValue;
         }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v; float f;
-            return Values.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
-        }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-        public static void SetFloat(string key, float value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         /// <summary>Forgets every value in memory; a test starts from an empty store.</summary>
         public static void DeleteAll() { values = new Dictionary<string, string>(); }
         /// <summary>Every saved key and value, for the host's prefs command.</summary>
@@ -178,14 +165,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>The game's art is not here: every load gives a blank placeholder of the asked type.</summary>
-        public static T Load<T>(string path) where T : Object, new() { return new T { name = path }; }
         /// <summary>Every live object of the type, active or not.</summary>
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
             return Engine.Objects().SelectMany(g => g.components).OfType<T>().ToArray();
         }
-        public static Object Load(string path) { return new Texture2D(1, 1) { name = path }; }
         public static Object Load(string path, Type t) { var o = (Object)Activator.CreateInstance(t, true); o.name = path; return o; }
     }
 
@@ -195,7 +179,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type t, Type u) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 }

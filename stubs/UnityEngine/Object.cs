@@ -24,28 +24,15 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
-        public int GetInstanceID() { return base.GetHashCode(); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (obj != null) Engine.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Engine.Clone(original, position, rotation, null);
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, position, rotation, parent);
-        }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, null, null, parent); }
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return Engine.ActiveComponents().OfType<T>().FirstOrDefault();
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.ActiveComponents().OfType<T>().ToArray(); }
     }
 
     public sealed class GameObject : Object
@@ -62,10 +49,6 @@ namespace UnityEngine
             Engine.Register(this);
             components.Add(new Transform { gameObjectRef = this });
         }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
@@ -74,7 +57,6 @@ namespace UnityEngine
         {
             get { return !destroyed && activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -152,7 +134,6 @@ namespace UnityEngine
             return Engine.Objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.Objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -172,12 +153,8 @@ namespace UnityEngine
         public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -201,7 +178,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -213,13 +189,12 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.routine == routine) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -234,9 +209,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
-        public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Add(this); } }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -286,8 +258,7 @@ namespace UnityEngine
         {
             get { return parentRef == null ? localScl : Vector3.Scale(parentRef.lossyScale, localScl); }
         }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
@@ -298,7 +269,6 @@ namespace UnityEngine
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -307,7 +277,6 @@ namespace UnityEngine
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
         }
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
         public void Rotate(Vector3 euler, Space space)
         {
@@ -315,10 +284,7 @@ namespace UnityEngine
             if (space == Space.Self) localRot = localRot * q;
             else rotation = q * rotation;
         }
-        public void Rotate(Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis(angle, axis); }
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
         public void Translate(Vector3 t, Space space) { position += space == Space.Self ? TransformDirection(t) : t; }
-        public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo == null ? t : relativeTo.TransformDirection(t); }
     }
 }

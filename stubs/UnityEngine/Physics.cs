@@ -32,7 +32,6 @@ namespace UnityEngine
             }
         }
         internal bool Live { get { return enabledFlag && !destroyed && gameObject.activeInHierarchy; } }
-        public Vector3 ClosestPoint(Vector3 p) { return bounds.ClosestPoint(p); }
     }
 
     public class BoxCollider : Collider
@@ -77,32 +76,24 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public bool useGravity = true;
-        public Vector3 velocity;
-        public float mass = 1f;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
-        public Vector3 normal;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public class Collision
     {
         public Collider collider;
-        public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct LayerMask
     {
         int mask;
-        public int value { get { return mask; } set { mask = value; } }
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int m) { return new LayerMask { mask = m }; }
         static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
@@ -114,14 +105,11 @@ namespace UnityEngine
             names.Add(name);
             return names.Count - 1;
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
-        public static int GetMask(params string[] layerNames) { return layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
         static readonly HashSet<int> ignoredLayerPairs = new HashSet<int>();
         static readonly HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
 
@@ -132,10 +120,8 @@ namespace UnityEngine
 
         public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray.origin, ray.direction, out hit, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance, DefaultRaycastLayers); }
 
         /// <summary>The nearest enabled collider along the ray within the distance, on a layer of the mask.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
@@ -151,12 +137,11 @@ namespace UnityEngine
                 float d;
                 if (!c.bounds.IntersectRay(ray, out d) || d > maxDistance || d >= best) continue;
                 best = d;
-                hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+                hit = new RaycastHit { collider = c, point = ray.GetPoint(d) };
             }
             return hit.collider != null;
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
         /// <summary>The enabled colliders whose box comes within the radius of the point.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
@@ -221,18 +206,7 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-    /// <summary>A capsule that the scripts move; it does not slide along walls.</summary>
     public class CharacterController : CapsuleCollider
     {
-        public bool isGrounded { get { return true; } }
-        public Vector3 velocity { get; private set; }
-        public CollisionFlags Move(Vector3 motion)
-        {
-            transform.position += motion;
-            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.None;
-        }
-        public bool SimpleMove(Vector3 speed) { Move(new Vector3(speed.x, 0, speed.z) * Time.deltaTime); return true; }
     }
-    public enum CollisionFlags { None, Sides, Above, Below }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.AI
         Vector3 target;
         bool hasPath;
         public float speed = 3.5f;
-        public float angularSpeed = 120f;
         public float stoppingDistance;
         public bool isStopped;
         public bool updateRotation = true;
@@ -23,12 +22,7 @@ namespace UnityEngine.AI
             set { target = value; hasPath = true; }
         }
         public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0f; } }
-        public Vector3 velocity { get; private set; }
-        public Vector3 desiredVelocity { get { return velocity; } }
-        public bool SetDestination(Vector3 d) { destination = d; return true; }
-        public void ResetPath() { hasPath = false; }
         public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
         /// <summary>The straight path from the agent to the target.</summary>
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
@@ -38,7 +32,6 @@ namespace UnityEngine.AI
 
         void Update()
         {
-            velocity = Vector3.zero;
             if (!hasPath || isStopped) return;
             Vector3 d = target - transform.position;
             d.y = 0;
@@ -46,7 +39,6 @@ namespace UnityEngine.AI
             // Whole steps until inside the stopping distance, so that it ends within it (as in the engine).
             if (dist < Math.Max(stoppingDistance, 0.01f)) return;
             float step = Math.Min(speed * Time.deltaTime, dist);
-            velocity = d / dist * speed;
             transform.position += d / dist * Math.Max(step, 0f);
             if (updateRotation) transform.rotation = Quaternion.LookRotation(d);
         }

@@ -8,14 +8,9 @@ namespace UnityEngine
 {
     public class RectTransform : Component
     {
-        public Vector2 anchoredPosition;
-        public Vector2 sizeDelta;
     }
     public class CanvasRenderer : Component
     {
-        float alpha = 1f;
-        public void SetAlpha(float a) { alpha = a; }
-        public float GetAlpha() { return alpha; }
     }
     public class Canvas : Behaviour { public int sortingOrder; }
 }
@@ -26,8 +21,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action a) { listeners.Add(a); }
-        public void RemoveListener(Action a) { listeners.Remove(a); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         /// <summary>Runs each listener; one that throws is printed and the rest still run, as in the engine.</summary>
         public void Invoke()
         {
@@ -45,20 +38,16 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
     }
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
     public class Image : Graphic
     {
         public Sprite sprite;
         public Sprite overrideSprite;
-        public float fillAmount = 1f;
     }
-    public class RawImage : Graphic { public Texture texture; }
 
     public class Selectable : MonoBehaviour { public bool interactable = true; }
     public class Button : Selectable
