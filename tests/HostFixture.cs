@@ -13,6 +13,9 @@ public abstract class HostTest
         System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
         Engine.Reset();
         GameConstants.Reset();
+        // The game's own statics that a screen leaves for the next one.
+        StoreScene.CallbackLevelName = "Mainmenu2";
+        LevelSelectionScript.requiredWeaponState = NewControl.WeaponState.None;
         Host = new Host(Log);
     }
 

@@ -9,8 +9,6 @@ public class MenuTests : HostTest
 {
     public MenuTests()
     {
-        StoreScene.CallbackLevelName = "Mainmenu2";
-        LevelSelectionScript.requiredWeaponState = NewControl.WeaponState.None;
         Environment.SetEnvironmentVariable("DAILY_REWARD_TEST_DATE", null);
     }
 

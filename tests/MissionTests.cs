@@ -6,12 +6,6 @@ using Xunit;
 /// commands, then the rules they rest on.</summary>
 public class MissionTests : HostTest
 {
-    public MissionTests()
-    {
-        StoreScene.CallbackLevelName = "Mainmenu2";
-        LevelSelectionScript.requiredWeaponState = NewControl.WeaponState.None;
-    }
-
     static string Text(string name) { return Find(name).GetComponent<Text>().text; }
     static string Sprite(string name) { Image i = Find(name).GetComponent<Image>(); return (i.overrideSprite ?? i.sprite).name; }
 
