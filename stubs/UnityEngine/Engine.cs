@@ -328,8 +328,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly && t.Assembly == typeof(Engine).Assembly && f.Name == "coroutines") continue;
-                    if (f.Name == "awoken" || f.Name == "started") continue;
+                    // The engine's own bookkeeping (life-cycle flags, running coroutines) is not copied; the enabled state is.
+                    if (t == typeof(MonoBehaviour) || (t == typeof(Behaviour) && f.Name != "enabledFlag")) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
@@ -379,7 +379,6 @@ namespace UnityEngine
             // A coroutine that ran this frame (just started, say) goes on in a later one, as in the engine.
             if (lastFrame == Time.frameCount) return false;
             if (waitFor is WaitForSeconds) return Time.time >= wakeTime;
-            if (waitFor is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= wakeTime;
             if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
             if (waitFor is AsyncOperation) return ((AsyncOperation)waitFor).isDone;
             return true;
@@ -397,7 +396,6 @@ namespace UnityEngine
                     if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
                     waitFor = y;
                     if (y is WaitForSeconds) wakeTime = Time.time + ((WaitForSeconds)y).seconds;
-                    if (y is WaitForSecondsRealtime) wakeTime = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).seconds;
                     return;
                 }
             }
@@ -410,11 +408,6 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
     }
 
     public class AsyncOperation : YieldInstruction
