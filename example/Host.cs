@@ -13,12 +13,13 @@ using UnityEngine.UI;
 public class Host
 {
     readonly TextWriter output;
+    int loads;
 
     public Host(TextWriter output)
     {
         this.output = output;
         Debug.Output = output.WriteLine;
-        Engine.SceneBuilder = Scenes.Build;
+        Engine.SceneBuilder = name => { string built = Scenes.Build(name); if (built != null) loads++; return built; };
     }
 
     /// <summary>Builds the scene and runs its first frame; false when there is no such scene.</summary>
@@ -34,7 +35,7 @@ public class Host
     {
         string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0 || a[0].StartsWith("#")) return;
-        string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+        int loadsBefore = loads;
         try
         {
             switch (a[0])
@@ -70,8 +71,8 @@ public class Host
         {
             output.WriteLine("? " + (e is IndexOutOfRangeException ? "missing arguments for " + a[0] : e.Message));
         }
-        // A scene that a script loaded gets its first frame (Start), as Load gives it.
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != scene) Engine.Step();
+        // A scene that a script loaded (the same one again, too) gets its first frame (Start), as Load gives it.
+        if (loads != loadsBefore) Engine.Step();
     }
 
     class HostException : Exception { public HostException(string m) : base(m) { } }
@@ -128,6 +129,7 @@ public class Host
     {
         Button b = Active(name).GetComponent<Button>();
         if (b == null) throw new HostException(name + " is not a button");
+        Engine.StartPending();
         b.Click();
         Engine.Step();
     }
@@ -137,6 +139,7 @@ public class Host
     {
         HoldButton h = g.GetComponent<HoldButton>();
         if (h == null) throw new HostException(g.name + " is not a hold button");
+        Engine.StartPending();
         try { (down ? h.down : h.up)?.Invoke(); }
         catch (Exception e) { Debug.LogException(e); }
         Engine.Step();
@@ -151,10 +154,12 @@ public class Host
     }
 
     /// <summary>Calls a public method (starting it as a coroutine when it is one) or sets a public property or field.
-    /// A purchase's success and restore handlers are billing's to call, not the player's.</summary>
+    /// A purchase's success and restore handlers are billing's to call, not the player's, and the cash
+    /// button's listener sells for a price that this version does not sell (its button is off).</summary>
     public void Call(GameObject g, string componentName, string member, string[] args)
     {
-        if (member.IndexOf("Purchase", StringComparison.OrdinalIgnoreCase) >= 0 || member.IndexOf("Successfull", StringComparison.OrdinalIgnoreCase) >= 0)
+        if (member.IndexOf("Purchase", StringComparison.OrdinalIgnoreCase) >= 0 || member.IndexOf("Successfull", StringComparison.OrdinalIgnoreCase) >= 0
+            || member.IndexOf("CashButton", StringComparison.OrdinalIgnoreCase) >= 0)
             throw new HostException(member + " answers billing: a purchase completes only through billing");
         Component c = g.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == componentName);
         if (c == null) throw new HostException(g.name + " has no " + componentName);

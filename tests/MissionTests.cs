@@ -121,7 +121,11 @@ public class MissionTests : HostTest
         Assert.Contains("ShowInterstitial(1)", Log.ToString());
         Assert.Equal(2, Pref("Level"));
 
-        Run("click btnPause", "wait 0.1", "click btnMenu");
+        Run("click btnPause", "click btnResume");
+        Assert.False(Active("pauseScreen"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain("Exception", Log.ToString());
+        Run("click btnPause", "click btnMenu");
         Assert.Equal("RegionSelection", Scene());
     }
 

@@ -127,7 +127,8 @@ namespace UnityEngine
         {
             return ActiveComponents().OfType<Behaviour>().Where(b => b.enabledFlag && b.awoken && !b.destroyed).ToList();
         }
-        static void StartPending()
+        /// <summary>Runs the Starts of behaviours enabled since the last frame, as the engine does before it handles input.</summary>
+        public static void StartPending()
         {
             foreach (Behaviour b in LiveBehaviours())
             {
