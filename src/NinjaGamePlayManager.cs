@@ -42,6 +42,7 @@ public class NinjaGamePlayManager : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 		} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
 		}
+		GameConstants.Reset();
 		LevelNumber = PlayerPrefs.GetInt("Level", 1) -1;
 		ConsoliAds.Instance.HideBanner();
 	}

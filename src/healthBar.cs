@@ -26,7 +26,7 @@ public class HealthBar : MonoBehaviour
 		timeBarValue = this.gameObject.transform.localScale.x;
         Health_Increasing_Animals_bool=false;
 		lifeAndTimeBar=GameObject.Find("life and time");   
-        Health_Increasing_Animals=new GameObject[4];
+        Health_Increasing_Animals=GameObject.FindGameObjectsWithTag("Enemy");
         
         // i counts the animal prompts shown. It wraps to 0 after 4.
         i = 0;

@@ -92,9 +92,9 @@ public class pauseScreenNew : MonoBehaviour
         miniMapObject.SetActive(false);
 
         levelNumber = PlayerPrefs.GetInt ("Level",1);
-		// The stored level appears to be one past the level just finished on the complete screen,
-		// so step back one to label the finished level; never below 1.
-		if (mWindowMode == windowMode.COMPLETE_WINDOW && levelNumber > 1) {
+		// On the complete screen the stored level is one past the level just finished, unless that
+		// was the last level, which does not advance it: step back to label the finished level.
+		if (mWindowMode == windowMode.COMPLETE_WINDOW && levelNumber > gameManager.LevelNumber + 1) {
 			levelNumber--;
 		}
 		// Guards the array lookups below: levelNumber - 1 indexes enemyNames, enemy pictures and
@@ -304,11 +304,11 @@ public class pauseScreenNew : MonoBehaviour
                     GameConstants.isGamePaused = false;
                 }
                 buttonClickSoundObject.Play();
-                // Undoes the level advance so the restart replays the level just finished rather
-                // than the next one.
+                // Undoes the level advance, where there was one, so the restart replays the level
+                // just finished rather than the next one.
                 if (mWindowMode == windowMode.COMPLETE_WINDOW)
                 {
-                    if (PlayerPrefs.GetInt("Level") > 1)
+                    if (PlayerPrefs.GetInt("Level") > gameManager.LevelNumber + 1)
                     {
                         PlayerPrefs.SetInt("Level", PlayerPrefs.GetInt("Level") - 1);
                     }

@@ -42,9 +42,10 @@ public class upgradeHintDlgNew : MonoBehaviour
 				if (PlayerPrefs.GetInt ("total_xp") >= xpPointScript.XpPoints [requiredNinjaUpgradeLevel]) {
 					PlayerPrefs.SetInt ("total_xp", PlayerPrefs.GetInt ("total_xp") - (int)xpPointScript.XpPoints [requiredNinjaUpgradeLevel]);
 					PlayerPrefs.SetInt ("upgrade_level" + requiredNinjaUpgradeLevel, 1);
+					PlayerPrefs.SetInt ("selected_upgrade_level", requiredNinjaUpgradeLevel);
 					PlayerPrefs.Save ();
 					PLayer.GetComponent<PlayerTextures> ().UpdateNinjaTextures ();
-					NotEnoughDialog.SetActive (true);
+					this.gameObject.SetActive (false);
 				} else {
 					NotEnoughDialog.SetActive (true);
 				}

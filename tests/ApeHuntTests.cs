@@ -86,6 +86,18 @@ public class ApeHuntTests : HostTest
         Assert.True(Active("CrashPanel"));
     }
 
+    [Fact]
+    public void TheLifeBarAsksForAHuntedAnimalAtFourFifthsAndRunningOutOpensGameOver()
+    {
+        StartHunt(1);
+        Run("wait 21");
+        Assert.Contains("Kill LION", Text("BlinkText"));
+        Assert.DoesNotContain("Exception", Log.ToString());
+        Run("wait 80");
+        Assert.Equal("Game Over", Scene());
+        Assert.Equal("over", PlayerPrefs.GetString("GameOver"));
+    }
+
     // ---- job 22: Game Over ----
 
     [Fact]

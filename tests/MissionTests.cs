@@ -85,6 +85,9 @@ public class MissionTests : HostTest
         Assert.Equal("title_failed", Sprite("windowTitle"));
         Assert.True(Active("btnRestart") && !Active("btnNext") && !Active("btnResume"));
         Assert.False(Active("timeLapsed"));
+
+        Run("click btnRestart", "wait 2");
+        Assert.Equal("3:17", Text("LevelTime"));
     }
 
     // ---- job 16: pause, complete and failed window ----
@@ -203,8 +206,9 @@ public class MissionTests : HostTest
         Run("click btnUpgrade");
         Assert.Equal(500, Pref("total_xp"));
         Assert.Equal(1, Pref("upgrade_level1"));
-        Assert.Equal("ninja_texture_0", Find("ninja_body").GetComponent<SkinnedMeshRenderer>().sharedMaterial.mainTexture.name);
-        Run("click btnDismiss", "click btnNotNow");
+        Assert.Equal(1, Pref("selected_upgrade_level"));
+        Assert.Equal("ninja_texture_1", Find("ninja_body").GetComponent<SkinnedMeshRenderer>().sharedMaterial.mainTexture.name);
+        Assert.Equal(120f, Find("Ninja").GetComponent<DonePlayerHealth>().health);
         Assert.False(Active("upgradeHintDlgNew") || Active("NoMoreXPDlgNew"));
         Assert.Equal(1f, Time.timeScale);
 
@@ -213,9 +217,13 @@ public class MissionTests : HostTest
         Run("click btnUpgrade");
         Assert.Equal(900, Pref("total_xp"));
         Assert.Equal(0f, Time.timeScale);
-        Run("click btnbuyXp");
+        Run("click btnDismiss");
+        Assert.Equal(1f, Time.timeScale);
+        Run("click btnUpgrade", "click btnbuyXp");
         Assert.True(Active("StoreScene"));
         Assert.False(Active("NoMoreXPDlgNew"));
+        Run("click btnNotNow");
+        Assert.False(Active("upgradeHintDlgNew"));
     }
 
     // ---- the rules ----
@@ -274,6 +282,20 @@ public class MissionTests : HostTest
         Run("click btnRestart", "wait 0.1");
         Assert.Equal(3, Pref("Level"));
         Assert.True(Active("Boss_L3"));
+    }
+
+    [Fact]
+    public void TheLastLevelDoesNotAdvanceSoItsCompleteWindowShowsItAndRestartReplaysIt()
+    {
+        Mission("pref Level 5", "pref upgrade_level2 1");
+        Kill("Boss_L5", "Guard_L5_1", "Guard_L5_2");
+        Run("wait 3.1");
+        Assert.Equal("CARLOS FALCONE", Text("enemyName"));
+        Assert.Equal("enemy_bw_5", Sprite("enemyPicture"));
+        Assert.Equal("quote_completed_5", Sprite("quoteText"));
+        Run("click btnRestart", "wait 0.1");
+        Assert.Equal(5, Pref("Level"));
+        Assert.True(Active("Boss_L5"));
     }
 
     [Fact]
