@@ -20,9 +20,9 @@ public class GameTimer : MonoBehaviour {
     public Texture2D texture_gameplay_timerbar_back;
     float offsetx=0;
     /// <summary>
-    /// Textures load in the constructor, so a missing resource fails when the component is created.
+    /// Textures load in Awake, so a missing resource fails when the component wakes.
     /// </summary>
-    public GameTimer()
+    void Awake()
     {
         texture_gameplay_timebar_clock = (Texture2D)Resources.Load("GamePlay/timebar_clock", typeof(Texture2D));
         texture_gameplay_timebar = (Texture2D)Resources.Load("GamePlay/timebar", typeof(Texture2D));
@@ -118,8 +118,10 @@ public class GameTimer : MonoBehaviour {
 	}
 	public void Decrement(float t)
 	{
+		// Moving start back takes time away. A negative t past the present restarts the timer, as
+		// in Increment.
 		start-=t;
-        if (start < 0)
+        if (start > Time.timeSinceLevelLoad)
 		{
 			reset();
 		}

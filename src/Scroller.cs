@@ -154,11 +154,11 @@ public class Scroller : MonoBehaviour {
 			// t goes from 0 to 1 over duration, so the glide step eases from speed down to 0.
 			float t = (Time.time - startTime) / duration;
 			if (isVerticle == false) {
-				// The Lerp factor Time.time × 0.01 grows with game time and reaches 1 after 100
-				// seconds, so the ease gets harder over time.
-				target.position = new Vector3 (Mathf.Lerp (target.position.x, Mathf.Clamp (target.position.x + direction * (Mathf.SmoothStep (speed, 0, t)), minX, maxX), Time.time * .01f), target.position.y, target.position.z);
+				// The Lerp factor Time.deltaTime × 10 closes a fifth of the gap per 0.02 s frame,
+				// however long the game has run.
+				target.position = new Vector3 (Mathf.Lerp (target.position.x, Mathf.Clamp (target.position.x + direction * (Mathf.SmoothStep (speed, 0, t)), minX, maxX), Time.deltaTime * 10f), target.position.y, target.position.z);
 			} else {
-				target.position = new Vector3 (target.position.x, Mathf.Lerp (target.position.y, Mathf.Clamp (target.position.y + direction * (Mathf.SmoothStep (speed, 0, t)), minY, maxY), Time.time * .01f), target.position.z);
+				target.position = new Vector3 (target.position.x, Mathf.Lerp (target.position.y, Mathf.Clamp (target.position.y + direction * (Mathf.SmoothStep (speed, 0, t)), minY, maxY), Time.deltaTime * 10f), target.position.z);
 			}
 		}
 	}

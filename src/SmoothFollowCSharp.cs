@@ -16,10 +16,10 @@ public class SmoothFollowCSharp : MonoBehaviour {
 	public float oldRotationOffset;
 	public float oldHeightOffset;
 
-	public float oldHeight;
-	public float oldDistance;
-	public float oldRotationDamping;
-	public float oldHeightDamping;
+	public float oldHeight = 5.0f;
+	public float oldDistance = 10.0f;
+	public float oldRotationDamping = 3.0f;
+	public float oldHeightDamping = 2.0f;
 	
 	// Place the script in the Camera-Control group in the component menu 
 	

@@ -20,13 +20,13 @@ public class SmoothFollowCSharpDeer : MonoBehaviour {
 	public float oldHeightOffset;
 	
 	[HideInInspector]
-	public float oldHeight;
+	public float oldHeight = 5.0f;
 	[HideInInspector]
-	public float oldDistance;
+	public float oldDistance = 10.0f;
 	[HideInInspector]
-	public float oldRotationDamping;
+	public float oldRotationDamping = 3.0f;
 	[HideInInspector]
-	public float oldHeightDamping;
+	public float oldHeightDamping = 2.0f;
 	public Transform CameraObject;
 
 	// Place the script in the Camera-Control group in the component menu 

@@ -78,9 +78,10 @@ public class Timer : MonoBehaviour {
             ResetTimer();
     }
     public void Decrement(float t) {
-        // Moving start back lengthens elapsed time; below zero it is reset instead.
+        // Moving start back lengthens elapsed time; past the current time (a negative t) it is
+        // reset, as in Increment.
         start = start - t;
-        if (start < 0)
+        if (start > Time.timeSinceLevelLoad)
             ResetTimer();
     }
 

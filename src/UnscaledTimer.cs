@@ -65,7 +65,7 @@ public class UnscaledTimer : MonoBehaviour {
     }
     public void Decrement(float t) {
         start = start - t;
-        if (start < 0)
+        if (start > Time.unscaledTime)
             reset();
     }
 

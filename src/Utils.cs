@@ -59,7 +59,7 @@ public class Utils {
 
 	public static float getMultiObjectY(Transform obj){
 		float y = obj.localScale.y;
-		float finalY = ((y*(float)960)/640)*((float)Screen.width/(float)Screen.height);
+		float finalY = ((y*(float)960)/640)*((float)Screen.height/(float)Screen.width);
 		return finalY;
 	}
 		

@@ -67,7 +67,7 @@ namespace Ninja
         {            
             float Y = obj.localScale.y;           
             float newY = Y * 960f / 640;
-            newY = newY * Screen.width / Screen.height;
+            newY = newY * Screen.height / Screen.width;
             return newY;
         }
 
