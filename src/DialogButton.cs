@@ -169,7 +169,7 @@ public class DialogButton : MonoBehaviour {
 								iTween.ScaleTo(gameObject, iTween.Hash ("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 							}
 						}
-					} else if (touch.phase == TouchPhase.Ended && selected) {
+					} else if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && selected) {
 						if (isTouchDown) {
 							isTouchDown = false;
 							if (!disabled) {
@@ -180,8 +180,8 @@ public class DialogButton : MonoBehaviour {
 							}
 						}
 						// The click fires only when the release ray still hits the pressed object,
-						// so dragging off the button cancels it.
-						if (Physics.Raycast(ray, out hit,100f) && this.TouchDown_Click_Event != null && selected == hit.collider.transform) {
+						// so dragging off the button cancels it, as does a canceled touch.
+						if (touch.phase == TouchPhase.Ended && Physics.Raycast(ray, out hit,100f) && this.TouchDown_Click_Event != null && selected == hit.collider.transform) {
 											TouchDown_Click_Event(this.gameObject);
 						}
 						// Cleared on every release so a later drag cannot act on a stale

@@ -12,8 +12,8 @@ public class DirectionDetection : MonoBehaviour {
 		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		Vector3 toOther = target.position - transform.position; 
 				
-		// The dot product is not normalised, so the 0.5 threshold also depends on distance.
-		if (Vector3.Dot(forward, toOther) < 0.5f) {
+		// Only the sign of the dot product counts, so the answer does not depend on distance.
+		if (Vector3.Dot(forward, toOther) < 0) {
 			print ("The Player transform is Behind me! " + Vector3.Dot(forward, toOther));
 		}
 		else{

@@ -177,9 +177,9 @@ public class Objectives : MonoBehaviour {
 		switch (level) {
 		case 1:
 			HunterCount = 2;
-			// Level 1 only sets a hunter goal, yet these lines move the lion and deer icons into
-			// the slots. Those icons are only shown when their counts are 0 or more.
-			lionObjective.transform.position=place1.transform.position;
+			// Level 1 only sets a hunter goal. The deer icon moved to the second slot is only shown
+			// when its count is 0 or more, so it stays hidden.
+			HunterObjective.transform.position=place1.transform.position;
 			deerObjective.transform.position=place2.transform.position;
 			break;
 		case 2:

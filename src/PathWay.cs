@@ -23,5 +23,9 @@ public class PathWay : MonoBehaviour {
 		{
 			Debug.DrawLine(nodes[i].position - Vector3.down , nodes[i+1].position - Vector3.down , Color.magenta);
 		}
+		if(isCircular && nodes.Length>1)
+		{
+			Debug.DrawLine(nodes[nodes.Length-1].position - Vector3.down , nodes[0].position - Vector3.down , Color.magenta);
+		}
 	}
 }

@@ -39,7 +39,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { Escape }
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
