@@ -134,7 +134,7 @@ public class RegionSelectionScript : MonoBehaviour
             Vector3 spritePos = regionBgSpritesArray[i].transform.localPosition;
             // Lays regions out so the saved region sits at leftX: with spacing 20 and saved index
             // 2, region 0 goes to leftX - 40.
-            regionBgSpritesArray[i].position = new Vector3(leftX + offsetLeft * (i - defaultSelectedRegionIndex), spritePos.y, spritePos.z);
+            regionBgSpritesArray[i].localPosition = new Vector3(leftX + offsetLeft * (i - defaultSelectedRegionIndex), spritePos.y, spritePos.z);
             // Update reads this index off whatever the centre ray hits.
             regionBgSpritesArray[i].GetComponent<Region>().index = i;
         }
@@ -152,6 +152,7 @@ public class RegionSelectionScript : MonoBehaviour
 
         buttonClickAudioSource.Play();
 
+        mainObjectiveImageList.transform.GetChild(selectedLevel).gameObject.SetActive(false);
         selectedLevel = tag - 1;
 
         updateObjectives(selectedLevel);
@@ -256,6 +257,7 @@ public class RegionSelectionScript : MonoBehaviour
                     {
                         regionBgSpritesArray[indx].transform.localPosition = new Vector3(leftX + offsetLeft * indx, regionBgSpritesArray[indx].transform.localPosition.y, regionBgSpritesArray[indx].transform.localPosition.z);
                     }
+                    prevTouchX = 0;
                 }
                 else if (regionBgSpritesArray[regionBgSpritesArray.Length - 1].transform.localPosition.x < leftX)
                 {

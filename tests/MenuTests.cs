@@ -81,11 +81,13 @@ public class MenuTests : HostTest
         Assert.Equal("Mission 2 / 5", Text("MissionText"));
         Assert.Equal("Kill\nSteerSpike", Text("MainObjective"));
         Assert.True(Active("Target2"));
+        Assert.Equal(1000, Find("Region1").transform.position.x, 1);
 
         Run("tap Region1Level3");
         Assert.Equal(3, Pref("Level"));
         Assert.Equal("Mission 3 / 5", Text("MissionText"));
         Assert.Equal("Kill\nCount Cladius", Text("MainObjective"));
+        Assert.True(Active("Target3") && !Active("Target2"));
 
         Run("drag Region1 -800", "wait 1", "drag Region1 -800", "wait 1");
         Assert.Equal(1000, Find("Region2").transform.position.x, 1);

@@ -131,11 +131,10 @@ public static partial class Scenes
         GameObject screen = Obj("RegionSelection", null, HudOrigin.x, HudOrigin.y);
         Transform t = screen.transform;
 
-        // The regions' parent stays at the origin: the script places each region by its local x.
-        GameObject regions = Obj("Regions");
+        GameObject regions = Obj("Regions", null, HudOrigin.x, HudOrigin.y);
         for (int i = 0; i < 5; i++)
         {
-            SpriteRenderer region = SpriteObj("Region" + (i + 1), regions.transform, HudOrigin.x + 20 * i, 0.5f);
+            SpriteRenderer region = SpriteObj("Region" + (i + 1), regions.transform, 20 * i, 0.5f);
             region.transform.localPosition += new Vector3(0, 0, 2);
             With<BoxCollider>(region.gameObject, c => c.size = new Vector3(16, 7, 1));
             With<Region>(region.gameObject);
