@@ -57,6 +57,7 @@ public class AdmobNativeAd : MonoBehaviour
     void OnDestroy()
     {
         Debug.Log("NativeAdTest was destroyed!");
+        ConsoliAds.onConsoliAdsInitializationSuccess -= onConsoliAdsInitialization;
 
 
     }

@@ -50,7 +50,7 @@ public class LevelTime : MonoBehaviour {
             {
                 timeValue = timeValue + (int)minutes + ":";
             }
-            timeValue = timeValue + (int)seconds;
+            timeValue = timeValue + ((int)seconds).ToString(minutes > 1 ? "00" : "0");
             textMesh.text = timeValue;
 		}
 

@@ -189,7 +189,7 @@ public class NinjaGamePlayManager : MonoBehaviour {
 			}
 			updateBonusXp(regionOneCompletionXP[LevelNumber]);
 			if (_achievementBar && (LevelNumber + 1) % 2 == 0) {
-				achievementBar.achievementIndex = LevelNumber % 2;
+				achievementBar.achievementIndex = (LevelNumber + 1) / 2;
 				_achievementBar.gameObject.SetActive(true);
 			} else {
 				ShowCompleteScreen();

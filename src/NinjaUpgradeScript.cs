@@ -224,6 +224,10 @@ public class NinjaUpgradeScript : MonoBehaviour {
 
 		iTween.ScaleTo (AttackBar.gameObject, iTween.Hash ("x", Attack [currentUpgradeLevel] * percentage,
 			"time", 0.5, "easetype", iTween.EaseType.linear));
+		iTween.ScaleTo (DamageBar.gameObject, iTween.Hash ("x", Damage [currentUpgradeLevel] * percentage,
+			"time", 0.5, "easetype", iTween.EaseType.linear));
+		iTween.ScaleTo (DefenceBar.gameObject, iTween.Hash ("x", Defence [currentUpgradeLevel] * percentage,
+			"time", 0.5, "easetype", iTween.EaseType.linear));
 
 	}
 

@@ -108,9 +108,8 @@ public class pauseScreenNew : MonoBehaviour
         xpValTotal.GetComponent<Text>().text = "" + GameObject.FindGameObjectWithTag("GameController").GetComponent<NinjaGamePlayManager>().totalXP;
         enemyName.GetComponent<Text>().text = enemyNames[levelNumber - 1];
 
-        // Shows minutes and seconds exactly as stored, with no zero padding, e.g. 3 and 7 become
-        // "3:7".
-        timeLapsedValue.GetComponent<Text>().text = "" + GameConstants.mm + ":" + GameConstants.ss;
+        // Shows minutes and two-digit seconds, e.g. 3 and 7 become "3:07".
+        timeLapsedValue.GetComponent<Text>().text = "" + GameConstants.mm + ":" + GameConstants.ss.ToString("00");
 
         xpEarnedValue.GetComponent<Text>().text = "" + GameObject.FindGameObjectWithTag("GameController").GetComponent<NinjaGamePlayManager>().currentLevelXP;
 

@@ -259,7 +259,7 @@ public class MissionTests : HostTest
     [Fact]
     public void AnAlreadyRewardedRankSkipsBannerAndDialogAndPaysNothingMore()
     {
-        Mission("pref Level 4", "pref rawarded_1 true");
+        Mission("pref Level 4", "pref rawarded_2 true");
         Kill("Boss_L4", "Guard_L4_1", "Guard_L4_2");
         Run("wait 0.1");
         Assert.False(Active("achievementBar"));
