@@ -82,6 +82,7 @@ public class DoneEnemyAI : MonoBehaviour
         GetComponent<DoneEnemyShooting>().swordHand.GetComponent<BoxCollider>().enabled = false;
 
         GetComponent<Animator>().SetBool("Fatality2",true);
+        die();
         GetComponent<Animator>().SetBool("dead",true);
 
         player.GetComponent<Animator>().SetLayerWeight(5, 1);
@@ -245,7 +246,7 @@ public class DoneEnemyAI : MonoBehaviour
         tm.gameObject.SetActive(true);
         
         // Only the text is hidden after 1.5 scaled seconds; the xpScoreCamera object stays active.
-        StartCoroutine(resetScoreCamera(1.5f, go, tm.gameObject));
+        player.GetComponent<NewControl>().StartCoroutine(resetScoreCamera(1.5f, go, tm.gameObject));
 
         GameObject.FindGameObjectWithTag("GameController").GetComponent<NinjaGamePlayManager>().updateBonusXp(xpBonus);
 
@@ -260,8 +261,8 @@ public class DoneEnemyAI : MonoBehaviour
             this.showActionCamera(0,0,1.5f);
         }
 
-        // Disabling this component stops Update, so patrol and chase end. Coroutines already
-        // started here, such as resetDeathAction and resetScoreCamera, keep running.
+        // Disabling this component stops Update, so patrol and chase end. resetDeathAction and
+        // resetScoreCamera run on the player's NewControl, so they keep running.
         GetComponent<DoneEnemyAI>().enabled = false;
 
 
@@ -286,7 +287,7 @@ public class DoneEnemyAI : MonoBehaviour
         if (transform.GetComponentInChildren<hitTaker>())
         transform.GetComponentInChildren<hitTaker>().GetComponent<CapsuleCollider>().enabled = false;
         // When hitTaker sits on this object, this deactivates the enemy itself, and that also
-        // stops its running coroutines.
+        // stops its own coroutines; the camera and score resets run on the player.
         if (transform.GetComponent<hitTaker>())
         transform.GetComponent<hitTaker>().gameObject.SetActive(false);
         
@@ -329,7 +330,7 @@ public class DoneEnemyAI : MonoBehaviour
 
         player.GetComponent<NewControl>().cam.transform.GetComponent<Camera>().enabled = false;
 
-        StartCoroutine(resetDeathAction(time, cam));
+        player.GetComponent<NewControl>().StartCoroutine(resetDeathAction(time, cam));
 
     }
     IEnumerator resetDeathAction( float time,Transform cam)

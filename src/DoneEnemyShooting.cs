@@ -96,6 +96,10 @@ public class DoneEnemyShooting : MonoBehaviour
         else
         {
             swordHand.GetComponent<BoxCollider>().enabled = false;
+            if (this.hasTwoHandedWapons)
+            {
+                swordLeftHand.GetComponent<BoxCollider>().enabled = false;
+            }
         }
     }
     
@@ -156,8 +160,8 @@ public class DoneEnemyShooting : MonoBehaviour
                 {
                     StartCoroutine(DrawHolster(.3f, swordHolster.GetComponent<MeshRenderer>(), swordHand.GetComponent<MeshRenderer>()));
                 }
-                anim.SetBool("PlayerInSight", false);
             }
+            anim.SetBool("PlayerInSight", false);
         }
         
     }

@@ -70,7 +70,7 @@ public class DoneEnemySight : MonoBehaviour
                     // The guard turns only on the frame the player first comes within 15 units,
                     // and only if the player is outside half the cone.
                     if (angle >= (fieldOfViewAngle * 0.5f))
-                        transform.Rotate(0, angle, 0);
+                        transform.Rotate(0, Vector3.SignedAngle(this.transform.forward, direction, Vector3.up), 0);
                 }
                 this.playerInRange = true;
             }

@@ -34,6 +34,7 @@ public class NewControl : MonoBehaviour
     private bool doCombat;
     private bool doBlock;
     private bool canDrawHolster = true;
+    private bool canFireArrow = true;
     public float coolDownSec_DrawHolster = 0.5f;
     public float coolDownSec_NextWeapon = 0.1f;
 
@@ -507,7 +508,7 @@ public class NewControl : MonoBehaviour
             }
         }
 
-        if (weaponState == NewControl.WeaponState.Bow && DoAtk1 && !t_AnimatorStateInfo.IsName("bow_shoot"))
+        if (weaponState == NewControl.WeaponState.Bow && DoAtk1 && canFireArrow && !t_AnimatorStateInfo.IsName("bow_shoot"))
         {
             // This also clears canDrawHolster, so firing an arrow blocks holstering for 0.3 s plus
             // coolDownSec_DrawHolster.
@@ -618,7 +619,7 @@ public class NewControl : MonoBehaviour
 
         // If nothing is hit, the copy stays at the hand with its collider off, no ammo is spent,
         // and it is destroyed after 1.5 s.
-        if (Physics.Raycast(ray.origin + cam.transform.TransformDirection(Vector3.forward) * raycastStartDistance, cam.transform.TransformDirection(Vector3.forward), out hit, StarArrowLayerMask))
+        if (Physics.Raycast(ray.origin + cam.transform.TransformDirection(Vector3.forward) * raycastStartDistance, cam.transform.TransformDirection(Vector3.forward), out hit, Mathf.Infinity, StarArrowLayerMask))
         {
             Debug.DrawRay(ray.origin + cam.transform.TransformDirection(Vector3.forward) * raycastStartDistance, ray.direction * 10);
             if (hit.collider)
@@ -650,8 +651,10 @@ public class NewControl : MonoBehaviour
 
     IEnumerator CreateAndFireArrowS(float sec, GameObject inHand)
     {
-        // Launch waits 1.1 s after the shot starts.
+        // Launch waits 1.1 s after the shot starts; until then no other arrow is fired.
+        canFireArrow = false;
         yield return new WaitForSeconds(sec);
+        canFireArrow = true;
 
         weapons.arrow_object.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
 
@@ -666,7 +669,7 @@ public class NewControl : MonoBehaviour
 
         float raycastStartDistance = 0;
 
-        if (Physics.Raycast(ray.origin + cam.transform.TransformDirection(Vector3.forward) * raycastStartDistance, cam.transform.TransformDirection(Vector3.forward), out hit, StarArrowLayerMask))
+        if (Physics.Raycast(ray.origin + cam.transform.TransformDirection(Vector3.forward) * raycastStartDistance, cam.transform.TransformDirection(Vector3.forward), out hit, Mathf.Infinity, StarArrowLayerMask))
         {
             if (hit.collider)
             {

@@ -78,6 +78,8 @@ public class FightTests : HostTest
 
         Run("click btnAttackP");
         Assert.True(Dead("Boss_L1"));
+        Assert.False(C<DoneEnemyAI>("Boss_L1").enabled);
+        Assert.Equal(100, PlayerPrefs.GetInt("total_xp"));
         Assert.Equal(0f, Power);
         Assert.Equal(0.2f, Time.timeScale);
         Assert.True(Vector3.Distance(Find("Ninja/fatality_02_pos").transform.position, Find("Boss_L1").transform.position) < 0.1f);
@@ -273,6 +275,19 @@ public class FightTests : HostTest
     }
 
     [Fact]
+    public void AKillHandsTheViewBackAndHidesItsXpAlsoWhenTheEnemyCarriesHisHitTakerHimselfAndVanishes()
+    {
+        Mission("pref TUTORIALINDEX 5");
+        Find("Guard_L1_1").AddComponent<hitTaker>();
+        Run("call Guard_L1_1 DoneEnemyAI getHit 500", "wait 3.2");
+        Assert.Null(Find("Guard_L1_1"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(C<Camera>("PlayerCamera").enabled);
+        Assert.Null(Find("PlayerCamera(Clone)"));
+        Assert.Null(Find("xpScoreCamera/FlashText"));
+    }
+
+    [Fact]
     public void AGuardSeesOnlyInsideHisConeWithinTenUnitsAndNotThroughWallsAndReachesAtTwoAndAHalf()
     {
         Mission("pref TUTORIALINDEX 5");
@@ -305,6 +320,16 @@ public class FightTests : HostTest
     }
 
     [Fact]
+    public void APistolGuardTurnsTowardANinjaWhoComesWithinFifteenUnitsOnHisLeft()
+    {
+        Mission("pref TUTORIALINDEX 5");
+        Run("wait 1.8");   // waiting at his first way point, facing -z
+        Transform guard = Find("Guard_L1_2").transform;
+        Run("move Ninja " + (guard.position.x + 10) + " 0 " + guard.position.z, "wait 0.02");
+        Assert.True(Vector3.Angle(guard.forward, Find("Ninja").transform.position - guard.position) < 1f);
+    }
+
+    [Fact]
     public void AGuardPatrolsHisWayPointsInTurnWaitingAtEachAndWrapsToTheFirst()
     {
         Mission("pref TUTORIALINDEX 5");
@@ -318,6 +343,24 @@ public class FightTests : HostTest
         Assert.InRange(Z("Boss_L1"), 48.5f, 49f);   // at wayPoint2 (z 49)
         Run("wait 1.5");
         Assert.True(Z("Boss_L1") < 48);   // and back toward the first
+    }
+
+    [Fact]
+    public void ATwoHandedGuardsLeftBladeClosesWhenHisAttackBreaksOffAndHeLeavesCombatWhenTheNinjaFalls()
+    {
+        Mission("pref TUTORIALINDEX 5");
+        DoneEnemyShooting boss = C<DoneEnemyShooting>("Boss_L1");   // given a second blade: attacks on layer 0
+        boss.hasTwoHandedWapons = true;
+        boss.swordLeftHand = Scenes.Obj("swordLeftHand", boss.transform, -0.3f, 1f, 0.6f);
+        boss.swordLeftHand.AddComponent<BoxCollider>().isTrigger = true;
+        BossComes();
+        Run("anim Boss_L1 0 Attack attack 0.3", "wait 0.02");
+        Assert.True(Blade("Boss_L1", "swordLeftHand"));
+        Run("anim Boss_L1 0 Idle", "wait 0.02");
+        Assert.False(Blade("Boss_L1", "swordLeftHand"));
+        Assert.True(C<Animator>("Boss_L1").GetBool("PlayerInSight"));
+        Run("call Ninja DonePlayerHealth getHit 100", "wait 0.1");
+        Assert.False(C<Animator>("Boss_L1").GetBool("PlayerInSight"));
     }
 
     [Fact]
@@ -352,6 +395,21 @@ public class FightTests : HostTest
         Run("move Ninja 2 0 41", "move PlayerCamera 0 1 36", "hold btnAttack", "release btnAttack", "hold btnAttack", "release btnAttack", "wait 0.5");
         Assert.Equal(4, GameConstants.GetPendingShurrikens());
         Assert.Equal(90, Hp("Boss_L1"));
+    }
+
+    [Fact]
+    public void AShotPassesTheNinjaToWhatTheCameraAimsAtAndAHeldBowLoosesOneArrowPerShot()
+    {
+        Mission("pref TUTORIALINDEX 5");
+        // Ten units in front of the pistol guard at his way point, the camera right behind the ninja.
+        Run("wait 1.3", "move Ninja 6 0 27", "move PlayerCamera 6 1 22");
+        Run("call Ninja NewControl switchWeapon star", "hold btnDraw", "release btnDraw", "wait 0.5", "hold btnAttack", "release btnAttack", "wait 0.6");
+        Assert.Equal(80 - 30, Hp("Guard_L1_2"));
+
+        Run("hold btnDraw", "release btnDraw", "wait 1", "call Ninja NewControl switchWeapon Bow", "hold btnDraw", "release btnDraw", "wait 1");
+        Run("hold btnAttack", "wait 0.1", "anim Ninja 3 bow_shoot bow_shoot 0", "wait 1.5", "release btnAttack");
+        Assert.Equal(80 - 30 - 35, Hp("Guard_L1_2"));
+        Assert.Equal(4, GameConstants.GetPendingArrows());
     }
 
     [Fact]

@@ -168,8 +168,8 @@ public static partial class Scenes
         NewControl control = With<NewControl>(ninja, n =>
         {
             n.cam = cam; n.weapons = weapons; n.weaponState = NewControl.WeaponState.Sword;
-            // The layers a shot is aimed at: Default and the guards' hit-takers. (NewControl passes the mask
-            // where Physics.Raycast takes the distance, so it works as the shot's reach, and the ray meets any layer.)
+            // The layers a shot is aimed at: Default and the guards' hit-takers (the ray passes the ninja himself
+            // and the guards' bodies and sight spheres).
             n.StarArrowLayerMask = 1 << 0 | 1 << EnemyHitTakerLayer;
             n.arrowStarFire = Clip("arrow_star_fire"); n.SwordSwing = Clip("sword_swing"); n.exhaustedHit = Clip("exhausted_hit");
             n.dieSound = Clip("ninja_die"); n.weaponBlockSound = Clip("weapon_block");

@@ -48,6 +48,8 @@ namespace UnityEngine
             if (d < 1e-15f) return 0f;
             return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
         }
+        /// <summary>The angle from one vector to the other, negative when it turns the other way about the axis.</summary>
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis) { return Dot(axis, Cross(from, to)) < 0f ? -Angle(from, to) : Angle(from, to); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
         {
