@@ -128,7 +128,7 @@ public class ENinjaScript : MonoBehaviour {
 		if (hitColliders.Length >0) {
 			for(int i=0;i<hitColliders.Length;i++)
 			{				
-				float dist = Vector3.Distance(hitColliders[0].gameObject.transform.position, PlayerNinja.transform.position);
+				float dist = Vector3.Distance(hitColliders[i].gameObject.transform.position, PlayerNinja.transform.position);
 				if(dist<2 && PlayerNinja.tag != "Untagged" &&gameObject.tag != "Untagged")
 				{
 					if(!PlayerNinja.GetComponent<GorrilaCollisionScript>().isDead)

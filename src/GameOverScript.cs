@@ -270,7 +270,7 @@ public class GameOverScript : MonoBehaviour {
                 }
 
                 levelComplete.SetActive(true);
-                if (GooglePlayCenterWrapper.achievementList.Count >= PlayerPrefs.GetInt("Level") - 1)
+                if (PlayerPrefs.GetInt("Level") != 0 && GooglePlayCenterWrapper.achievementList.Count >= PlayerPrefs.GetInt("Level") - 1)
                 {
                     AchievementText.text = NewObjectiveScript.achievementNameArray[PlayerPrefs.GetInt("Level") - 1] + string.Empty;
                 }

@@ -59,10 +59,7 @@ public class Gorrila : MonoBehaviour {
             for(int i = 0; i < hitColliders.Length; i++)
             {
                 float distance = Vector3.Distance(hitColliders[i].gameObject.transform.position, GorrilaObject.transform.position);
-                // The dead check reads the tagged-animal list at the same index as the overlap
-                // result, so it only matches when both arrays happen to share an order and the
-                // list is at least as long.
-                if (distance < 10 && !List_of_Animals[i].gameObject.GetComponent<Way_Points>().isDead)
+                if (distance < 10 && !hitColliders[i].GetComponent<Way_Points>().isDead)
                 {
                     // A lion stops its waypoint walk, turns to face the player and leaps to
                     // attack.
@@ -72,9 +69,8 @@ public class Gorrila : MonoBehaviour {
                         hitColliders[i].gameObject.transform.LookAt(GorrilaObject.transform);
                         hitColliders[i].gameObject.GetComponent<Animation>().Play("jumpAttack");
                     }
-                    // Every tagged enemy reaches this check, a lion included, so the lion's
-                    // waypoint script is turned back on in the same frame.
-                    if (hitColliders[i].gameObject.tag == "Enemy")
+                    // Every other tagged enemy walks its waypoints again.
+                    else if (hitColliders[i].gameObject.tag == "Enemy")
                     {
                         hitColliders[i].GetComponent<Way_Points>().enabled = true;
 
@@ -157,8 +153,8 @@ public class Gorrila : MonoBehaviour {
         {
 
 
-            // The swim clip starts only on the frame the player enters water; while in water it
-            // flips on one frame and off the next, so the clip restarts about every other frame.
+            // The swim clip starts only on the frame the player enters water; the flag stays on
+            // while the player is over water.
             if (hit.transform.tag == "water" && !isSwimming)
             {
                 isSwimming = true;
@@ -166,7 +162,7 @@ public class Gorrila : MonoBehaviour {
                 
                 return true;
             }
-            else
+            else if (hit.transform.tag != "water")
             {
                 isSwimming = false;
             }

@@ -296,7 +296,7 @@ public class GorrilaCollisionScript : MonoBehaviour {
                 gameObject.tag = "Untagged";
                 other.gameObject.GetComponent<Collider>().enabled = false;
                 hintBtn.SetActive(false);
-                StartCoroutine(Collision_Cam_Delay());
+                StartCoroutine(Collision_Cam_Delay(triggerCallerObject));
 
             }
 
@@ -427,10 +427,10 @@ public class GorrilaCollisionScript : MonoBehaviour {
     /// Undoes the hunt camera and movement lock after 5 seconds, then clears the caller so the next
     /// contact starts fresh.
     /// </summary>
-    IEnumerator Collision_Cam_Delay()
+    IEnumerator Collision_Cam_Delay(string huntCaller)
     {
         yield return new WaitForSeconds(5f);
-        if (triggerCallerObject == "arrow")
+        if (huntCaller == "arrow")
         {
             heroControl.cam.GetComponent<SmoothFollowCSharpDeer>().SetTarget(transform);
             heroControl.cam.GetComponent<SmoothFollowCSharpDeer>().enabled = false;

@@ -95,18 +95,17 @@ public class HunterScript : MonoBehaviour {
                     if (distance < 11)
                     {
                         Debug.Log("Near");
+                        // Starts the attack coroutine once, on the frame the hunter comes in range.
+                        if (!Hunter_Bool)
+                            StartCoroutine("Hunter_Attack");
                         Hunter_Bool = true;
                         gameObject.transform.LookAt(Gorrila_Object.transform);
-                        // Starts a fresh coroutine on every frame in range, so several of them run
-                        // at the same time.
-                        StartCoroutine(Hunter_Attack());
                     }
                     else
                     {
                         Debug.Log("Far");
                         Hunter_Bool = false;
-                        // The stop-by-string call targets only coroutines started with the string
-                        // name, so the ones started above keep running.
+                        // Stops the attack coroutine, which was started above by the same name.
                         StopCoroutine("Hunter_Attack");
                     }
 
@@ -120,7 +119,7 @@ public class HunterScript : MonoBehaviour {
     {
         Debug.Log("ok");
         // Only a "Tiger" hitting a hunter tagged "hunt" saves the player: the flag set below stops
-        // the hunter's Update checks, and the attack coroutines skip their kill.
+        // the hunter's Update checks, and the attack coroutine skips its kill.
         if (collidingOne.collider.name.Equals("Tiger") && gameObject.tag == "hunt")
         {
             Gorrila_Object.GetComponentInParent<Gorrila>().enabled = false;

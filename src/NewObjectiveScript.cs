@@ -527,7 +527,7 @@ public class NewObjectiveScript : MonoBehaviour
             // reopens.
             objective_chek = 0;            
             objectivesDialouge.SetActive(true);
-            player.GetComponent<Gorrila>().enabled = true;
+            player.GetComponent<Gorrila>().enabled = false;
             inputBridge.gameObject.SetActive(false);
         }
         

@@ -31,9 +31,9 @@ public class Soldier_Fire : MonoBehaviour {
 
 			// A new Delay coroutine starts every frame in range; chek makes only the first to
 			// finish fire the shot.
-			StartCoroutine(Delay ());
+			StartCoroutine("Delay");
 		} else {
-			StopCoroutine (Delay ());
+			StopCoroutine ("Delay");
 		}
 	
 	

@@ -141,6 +141,9 @@ public class UpgradeHintDialogScript : MonoBehaviour
         if (UpgradeHintButton) {
             UpgradeHintButton.SetActive(false);
         }
+        if (mobileUIObject) {
+            mobileUIObject.SetActive(true);
+        }
         this.gameObject.SetActive(false);
     }
 

@@ -42,6 +42,10 @@ public class ApeHuntTests : HostTest
         Assert.Equal("1000", Text("HintXpText"));
         Run("tap NotNowButton");
         Assert.True(Active("Mobile_ui"));
+        Run("pref total_xp 1000", "tap UpgradeHintButton", "tap BuyButton");
+        Assert.False(Active("UpgradeHintDialog"));
+        Assert.Equal(1, PlayerPrefs.GetInt("selected_upgrade_level"));
+        Assert.True(Active("Mobile_ui"));
 
         Run("tap PauseButton");
         Assert.True(Active("PauseDialog"));
@@ -253,6 +257,13 @@ public class ApeHuntTests : HostTest
         Assert.Equal(5, PlayerPrefs.GetInt("UnlockedLevel"));
         Assert.True(Active("NextButton"));
         Assert.Equal(Find("PlaceRestart").transform.position, Find("RestartButton").transform.position);
+
+        // Level 0 has no rank: the rest of the screen still sets up and the XP counts up.
+        Run("pref Level 0", "pref UnlockedLevel 0", "pref total_xp 5000");
+        Host.Load("Game Over");
+        Assert.DoesNotContain("Exception", Log.ToString());
+        Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal("1", Text("XpText"));
     }
 
     [Fact]
@@ -326,7 +337,8 @@ public class ApeHuntTests : HostTest
         Assert.True(follow.enabled);
         Assert.Equal("Fox", follow.LookTarget.name);
         Assert.False(Find("Player").GetComponent<Gorrila>().enabled);
-        Run("wait 5");
+        // Another trigger (the weapon brushing the tiger) within the five seconds.
+        Run("call Weapon WeaponCollider SetCollidersActive True", "move Player 90 0 -61", "wait 5");
         Assert.False(follow.enabled);
         Assert.True(Find("Ape").GetComponent<HeroCamera>().enabled);
         Assert.True(Find("Player").GetComponent<Gorrila>().enabled);
@@ -348,6 +360,51 @@ public class ApeHuntTests : HostTest
         Run("wait 5");
         Assert.Equal("Game Over", Scene());
         Assert.Equal("over", PlayerPrefs.GetString("GameOver"));
+
+        // Stepping out of his reach stops his count; back in range the four seconds start again.
+        StartHunt(1);
+        Run("move Player 60 0 -25", "wait 2", "move Player 60 0 -42", "wait 1", "move Player 60 0 -25", "wait 3.9");
+        Assert.True(Find("Ape").GetComponent<BoxCollider>().enabled);
+        Run("wait 0.2");
+        Assert.False(Find("Ape").GetComponent<BoxCollider>().enabled);
+    }
+
+    [Fact]
+    public void TheSniperShootsOnlyWhenTheApeStaysTwoSecondsInHisRange()
+    {
+        StartHunt(1);
+        Run("move Player 90 0 -3", "wait 1", "move Player 90 0 -20", "wait 5");
+        Assert.Equal("GamePlay", Scene());
+        Assert.True(Find("Player").GetComponent<Gorrila>().enabled);
+        Run("move Player 90 0 -3", "wait 2.1");
+        Assert.False(Find("Player").GetComponent<Gorrila>().enabled);
+        Run("wait 2");
+        Assert.Equal("Game Over", Scene());
+        Assert.Equal("over", PlayerPrefs.GetString("GameOver"));
+    }
+
+    [Fact]
+    public void AnEnemyNinjaAttacksWhenANinjaIsWithinTwoUnitsOfTheApe()
+    {
+        StartHunt(1);
+        Run("move EnemyNinja2 -60 0 4", "move Player -60 0 2.4", "wait 0.5");
+        Assert.NotEmpty(Find("EnemyNinja2").GetComponent<AudioSource>().played);
+    }
+
+    [Fact]
+    public void NearbyAnimalsWakeALionLeapsInsteadAndTheSwimClipStartsOnceInWater()
+    {
+        StartHunt(1);
+        Run("move Player -30 0 -5", "wait 0.1");
+        Assert.False(Find("LION").GetComponent<Way_Points>().enabled);
+        Assert.True(Find("LION").GetComponent<Animation>().IsPlaying("jumpAttack"));
+        // With the lion dead, the fox near the ape wakes.
+        Run("move Arrow -30 1 0", "wait 5.1", "move Player -30 0 52", "wait 0.1");
+        Assert.True(Find("Fox").GetComponent<Way_Points>().enabled);
+
+        Scenes.With<BoxCollider>(Scenes.Obj("Pond", null, 10, -0.5f, -20, "water"), b => b.size = new Vector3(6, 1, 6));
+        Run("move Player 10 0 -20", "wait 0.5");
+        Assert.Equal(0.5f, Find("Ape").GetComponent<Animation>()["M_Swimming"].time, 1);
     }
 
     [Fact]
