@@ -31,20 +31,20 @@ public class drawFieldOfView : MonoBehaviour
         // vertices and 90 indices.
         this.mesh.vertices = new Vector3[4 * this.quality];
         this.mesh.triangles = new int[6 * this.quality];
-        Vector3[] array = new Vector3[4 * this.quality];
-        Vector2[] array2 = new Vector2[4 * this.quality];
-        for (int i = 0; i < array2.Length; i++)
+        Vector3[] normals = new Vector3[4 * this.quality];
+        Vector2[] uvs = new Vector2[4 * this.quality];
+        for (int i = 0; i < uvs.Length; i++)
         {
-            array2[i] = new Vector2(0f, 0f);
+            uvs[i] = new Vector2(0f, 0f);
         }
-        for (int j = 0; j < array.Length; j++)
+        for (int j = 0; j < normals.Length; j++)
         {
             // Every normal points up. All UVs are zero, so the whole fan samples one texel of the
             // texture.
-            array[j] = new Vector3(0f, 1f, 0f);
+            normals[j] = new Vector3(0f, 1f, 0f);
         }
-        this.mesh.uv = array2;
-        this.mesh.normals = array;
+        this.mesh.uv = uvs;
+        this.mesh.normals = normals;
     }
 
 	/// <summary>
@@ -62,50 +62,49 @@ public class drawFieldOfView : MonoBehaviour
     private void Update()
     {
         float enemyAngle = this.GetEnemyAngle();
-        float num = enemyAngle - this.angle_fov;
-        float num2 = enemyAngle + this.angle_fov;
+        float minAngle = enemyAngle - this.angle_fov;
+        float maxAngle = enemyAngle + this.angle_fov;
         // With 55 degrees each side and quality 15, each slice spans 110 / 15, about 7.3 degrees.
-        float angleSpace = (num2 - num) / (float)this.quality;
-        float num3 = num;
-        float num4 = num + angleSpace;
-        Vector3 vector = Vector3.zero;
-        Vector3 vector2 = Vector3.zero;
-        Vector3 vector3 = Vector3.zero;
-        Vector3 vector4 = Vector3.zero;
-        Vector3[] array = new Vector3[4 * this.quality];
-        int[] array2 = new int[6 * this.quality];
+        float angleSpace = (maxAngle - minAngle) / this.quality;
+        float sliceStartAngle = minAngle;
+        float sliceEndAngle = minAngle + angleSpace;
+        Vector3 innerStart = Vector3.zero;
+        Vector3 outerStart = Vector3.zero;
+        Vector3 innerEnd = Vector3.zero;
+        Vector3 outerEnd = Vector3.zero;
+        Vector3[] vertices = new Vector3[4 * this.quality];
+        int[] triangles = new int[6 * this.quality];
         for (int i = 0; i < this.quality; i++)
         {
-            // 0.0174532924 converts degrees to radians. The 0.1 height scales with distance, so it
-            // is 0.2 at the inner edge and 1.5 at 15 units.
-            Vector3 a = new Vector3(Mathf.Sin(0.0174532924f * num3), 0.1f, Mathf.Cos(0.0174532924f * num3));
-            Vector3 a2 = new Vector3(Mathf.Sin(0.0174532924f * num4), 0.1f, Mathf.Cos(0.0174532924f * num4));
+            // The 0.1 height scales with distance, so it is 0.2 at the inner edge and 1.5 at 15 units.
+            Vector3 startDirection = new Vector3(Mathf.Sin(Mathf.Deg2Rad * sliceStartAngle), 0.1f, Mathf.Cos(Mathf.Deg2Rad * sliceStartAngle));
+            Vector3 endDirection = new Vector3(Mathf.Sin(Mathf.Deg2Rad * sliceEndAngle), 0.1f, Mathf.Cos(Mathf.Deg2Rad * sliceEndAngle));
             // The fan starts at dist_min, leaving a 2 unit ring around the guard undrawn.
-            vector = this.transform.position + a * this.dist_min;
-            vector2 = this.transform.position + a * this.dist_max;
-            vector3 = this.transform.position + a2 * this.dist_min;
-            vector4 = this.transform.position + a2 * this.dist_max;
-            int num5 = 4 * i;
-            int num6 = 4 * i + 1;
-            int num7 = 4 * i + 2;
-            int num8 = 4 * i + 3;
-            array[num5] = vector;
-            array[num6] = vector2;
+            innerStart = this.transform.position + startDirection * this.dist_min;
+            outerStart = this.transform.position + startDirection * this.dist_max;
+            innerEnd = this.transform.position + endDirection * this.dist_min;
+            outerEnd = this.transform.position + endDirection * this.dist_max;
+            int v0 = 4 * i;
+            int v1 = 4 * i + 1;
+            int v2 = 4 * i + 2;
+            int v3 = 4 * i + 3;
+            vertices[v0] = innerStart;
+            vertices[v1] = outerStart;
             // Order is inner, outer, next outer, next inner, so triangles (0,1,2) and (2,3,0)
             // cover the quad.
-            array[num7] = vector4;
-            array[num8] = vector3;
-            array2[6 * i] = num5;
-            array2[6 * i + 1] = num6;
-            array2[6 * i + 2] = num7;
-            array2[6 * i + 3] = num7;
-            array2[6 * i + 4] = num8;
-            array2[6 * i + 5] = num5;
-            num3 += angleSpace;
-            num4 += angleSpace;
+            vertices[v2] = outerEnd;
+            vertices[v3] = innerEnd;
+            triangles[6 * i] = v0;
+            triangles[6 * i + 1] = v1;
+            triangles[6 * i + 2] = v2;
+            triangles[6 * i + 3] = v2;
+            triangles[6 * i + 4] = v3;
+            triangles[6 * i + 5] = v0;
+            sliceStartAngle += angleSpace;
+            sliceEndAngle += angleSpace;
         }
-        this.mesh.vertices = array;
-        this.mesh.triangles = array2;
+        this.mesh.vertices = vertices;
+        this.mesh.triangles = triangles;
         // DrawMesh lasts one frame, so it runs every Update. Vertices are already in world space,
         // hence zero position and identity rotation, on layer 1.
         Graphics.DrawMesh(this.mesh, Vector3.zero, Quaternion.identity, this.material, 1);
