@@ -32,8 +32,8 @@ public class DoneEnemySight : MonoBehaviour
 
         this.col = base.GetComponent<SphereCollider>();
         this.anim = base.GetComponent<Animator>();
-        GameObject Gameobject = GameObject.FindGameObjectWithTag("GameController");
-        this.lastPlayerSighting = Gameobject.GetComponent<DoneLastPlayerSighting>();
+        GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
+        this.lastPlayerSighting = gameController.GetComponent<DoneLastPlayerSighting>();
         // player must be assigned in the inspector before Awake runs, because its Animator and
         // DonePlayerHealth are read here.
         this.playerAnim = player.GetComponent<Animator>();
@@ -96,11 +96,10 @@ public class DoneEnemySight : MonoBehaviour
     {
         if (base.GetComponent<DoneEnemyShooting_pistol>())
         {
-            Vector3 direction = player.transform.position - this.transform.position;
-            float Distance = Vector3.Distance(transform.position, player.transform.position);
+            float distanceToPlayer = Vector3.Distance(transform.position, player.transform.position);
             // For pistol guards, sight is distance only: within 20 units counts, whatever the
             // facing or walls.
-            if (Distance <= 20)
+            if (distanceToPlayer <= 20)
             {
                 this.playerInSight = true;
 
@@ -121,22 +120,22 @@ public class DoneEnemySight : MonoBehaviour
             Vector3 direction = player.transform.position - this.transform.position;
             float angle = Vector3.Angle(direction, this.transform.forward);
 
-            RaycastHit Raycasthit;
+            RaycastHit sightHit;
             // The cone is split evenly about forward, so with 110 the player must be under 55
             // degrees off. The ray starts one unit up and must hit the player first, so walls
             // block sight.
-            if (angle < (this.fieldOfViewAngle * 0.5f) && (Physics.Raycast(this.transform.position + this.transform.up, direction.normalized, out Raycasthit, radius)) && Raycasthit.collider.gameObject == this.player)
+            if (angle < (this.fieldOfViewAngle * 0.5f) && (Physics.Raycast(this.transform.position + this.transform.up, direction.normalized, out sightHit, radius)) && sightHit.collider.gameObject == this.player)
             {
                 this.playerInSight = true;
                 this.isPlayerSpotted = true;
                 this.lastPlayerSighting.position = this.player.transform.position;
             }
 
-            int animationStateHash = this.playerAnim.GetCurrentAnimatorStateInfo(0).nameHash;
-            int animationStateHash2 = this.playerAnim.GetCurrentAnimatorStateInfo(1).nameHash;
+            int baseLayerStateHash = this.playerAnim.GetCurrentAnimatorStateInfo(0).nameHash;
+            int shoutingLayerStateHash = this.playerAnim.GetCurrentAnimatorStateInfo(1).nameHash;
             // Hearing: walking on layer 0 or shouting on layer 1 is heard when the walkable path
             // fits inside the sphere collider's radius.
-            if (animationStateHash == this.hash.locomotionState || animationStateHash2 == this.hash.shoutState)
+            if (baseLayerStateHash == this.hash.locomotionState || shoutingLayerStateHash == this.hash.shoutState)
             {
                 if (this.CalculatePathLength(this.player.transform.position) <= this.col.radius)
                 {
@@ -145,10 +144,9 @@ public class DoneEnemySight : MonoBehaviour
             }
             if (this.playerInSight)
             {
-                Vector3 direction2 = this.player.transform.position - base.transform.position;
-                float Distance2 = Vector3.Distance(this.transform.position, this.player.transform.position);
+                float distanceToPlayer = Vector3.Distance(this.transform.position, this.player.transform.position);
                 // Melee reach is 2.5 units, checked only while the player is in sight.
-                if (Distance2 <= 2.5)
+                if (distanceToPlayer <= 2.5)
                 {
                     this.playerInRange = true;
                 }
@@ -175,18 +173,18 @@ public class DoneEnemySight : MonoBehaviour
         }
         // Two extra slots hold the guard and the target around the corners. When a path exists its
         // corners already include both ends, which adds zero-length segments.
-        Vector3[] array = new Vector3[navMeshPath.corners.Length + 2];
-        array[0] = base.transform.position;
-        array[array.Length - 1] = targetPosition;
+        Vector3[] pathPoints = new Vector3[navMeshPath.corners.Length + 2];
+        pathPoints[0] = base.transform.position;
+        pathPoints[pathPoints.Length - 1] = targetPosition;
         for (int i = 0; i < navMeshPath.corners.Length; i++)
         {
-            array[i + 1] = navMeshPath.corners[i];
+            pathPoints[i + 1] = navMeshPath.corners[i];
         }
-        float num = 0f;
-        for (int j = 0; j < array.Length - 1; j++)
+        float pathLength = 0f;
+        for (int j = 0; j < pathPoints.Length - 1; j++)
         {
-            num += Vector3.Distance(array[j], array[j + 1]);
+            pathLength += Vector3.Distance(pathPoints[j], pathPoints[j + 1]);
         }
-        return num;
+        return pathLength;
     }
 }
