@@ -32,8 +32,8 @@ public class DonePlayerHealth : MonoBehaviour
         this.anim = base.GetComponent<Animator>();
         this.playerMovement = base.GetComponent<DonePlayerMovement>();
         this.hash = GameObject.FindGameObjectWithTag("GameController").GetComponent<DoneHashIDs>();
-        GameObject Gameobject = GameObject.FindGameObjectWithTag("GameController");
-        this.lastPlayerSighting = Gameobject.GetComponent<DoneLastPlayerSighting>();
+        GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
+        this.lastPlayerSighting = gameController.GetComponent<DoneLastPlayerSighting>();
     }
 
     public void updateNinjaHealth(int index)
