@@ -137,7 +137,7 @@ public class DoneEnemyAI : MonoBehaviour
         {
            
 
-            GameObject blood = Instantiate(Blood, transform.position + Vector3.up * 1.6f, transform.rotation) as GameObject;
+            GameObject blood = Instantiate(Blood, transform.position + Vector3.up * 1.6f, transform.rotation);
             blood.transform.SetParent(this.transform);
             Destroy(blood,.4f);
             return;
@@ -164,7 +164,7 @@ public class DoneEnemyAI : MonoBehaviour
         {
             SetHealthActive(true);
             StartCoroutine(TakeHitBool());
-            GameObject _blood = Instantiate(Blood, gameObject.transform.position + Vector3.up * 1.6f, gameObject.transform.rotation) as GameObject;
+            GameObject _blood = Instantiate(Blood, gameObject.transform.position + Vector3.up * 1.6f, gameObject.transform.rotation);
             _blood.transform.SetParent(this.transform);
             Destroy(_blood,.4f);
 
@@ -231,22 +231,22 @@ public class DoneEnemyAI : MonoBehaviour
         if (GetComponent<Animator>().GetBool("dead"))
             return;
 
-        GameObject go = GameObject.Find("xpScoreCamera");
+        GameObject xpScoreCamera = GameObject.Find("xpScoreCamera");
      
        
 
         // Requires an object named xpScoreCamera whose first child has a TextMesh and FlashText.
-        TextMesh tm = go.transform.GetChild(0).GetComponent<TextMesh>();
+        TextMesh tm = xpScoreCamera.transform.GetChild(0).GetComponent<TextMesh>();
         tm.text = "+" + xpBonus;
         tm.transform.localScale = new Vector3(0.1f, 0, 0.1f);
 
         tm.transform.GetComponent<FlashText>().enabled = true;
         
-        go.SetActive(true);
+        xpScoreCamera.SetActive(true);
         tm.gameObject.SetActive(true);
         
         // Only the text is hidden after 1.5 scaled seconds; the xpScoreCamera object stays active.
-        player.GetComponent<NewControl>().StartCoroutine(resetScoreCamera(1.5f, go, tm.gameObject));
+        player.GetComponent<NewControl>().StartCoroutine(resetScoreCamera(1.5f, xpScoreCamera, tm.gameObject));
 
         GameObject.FindGameObjectWithTag("GameController").GetComponent<NinjaGamePlayManager>().updateBonusXp(xpBonus);
 
@@ -310,7 +310,7 @@ public class DoneEnemyAI : MonoBehaviour
     void showActionCamera(float heightDiff, float DistanceDiff , float time)
     {
         Transform cameraRig = player.GetComponent<NewControl>().cam.transform.parent;
-        Transform cam = Instantiate(cameraRig.transform.GetChild(0), cameraRig.transform.GetChild(0).position, cameraRig.transform.GetChild(0).rotation) as Transform;
+        Transform cam = Instantiate(cameraRig.transform.GetChild(0), cameraRig.transform.GetChild(0).position, cameraRig.transform.GetChild(0).rotation);
         cam.transform.GetComponent<TPCamera>().enabled = false;
         cam.transform.GetComponent<AudioSource>().enabled = false;
 
