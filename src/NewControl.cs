@@ -517,11 +517,11 @@ public class NewControl : MonoBehaviour
         }
         if (weaponState == NewControl.WeaponState.star && DoAtk1 && !t_AnimatorStateInfo.IsName("ThrowStar"))
         {
-            float startTime = Time.realtimeSinceStartup;
+            float now = Time.realtimeSinceStartup;
             // Uses real time, so the one-second gap between stars still holds when Die has slowed
             // Time.timeScale, and when the setters run extra passes. For example, a star at 10.0 s
             // blocks the next one until 11.0 s.
-            if (startTime - lastStarFireTime >= 1.0f)
+            if (now - lastStarFireTime >= 1.0f)
             {
                 lastStarFireTime = Time.realtimeSinceStartup;
                 StartCoroutine(CreateAndFireStar(0.3f, weapons.star_Hand));
@@ -594,7 +594,7 @@ public class NewControl : MonoBehaviour
 
         weapons.arrow_object.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
 
-        GameObject newShuriken = Instantiate(inHand, inHand.transform.position, inHand.transform.rotation) as GameObject;
+        GameObject newShuriken = Instantiate(inHand, inHand.transform.position, inHand.transform.rotation);
 
         newShuriken.layer = 16;
         // Puts the star on layer 16 and turns off collisions between layers 8 and 16 for the whole
@@ -658,7 +658,7 @@ public class NewControl : MonoBehaviour
 
         weapons.arrow_object.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
 
-        GameObject newArrow = Instantiate(inHand, inHand.transform.position, inHand.transform.rotation) as GameObject;
+        GameObject newArrow = Instantiate(inHand, inHand.transform.position, inHand.transform.rotation);
         newArrow.transform.parent = inHand.transform.parent;
         newArrow.transform.localScale = inHand.transform.localScale;
         newArrow.transform.localRotation = inHand.transform.localRotation;
@@ -1002,7 +1002,7 @@ public class NewControl : MonoBehaviour
         {
             rotateTowardsAttackingEnemy(other);
         }
-        GameObject particle = Instantiate(weaponBlockParticlePrefab) as GameObject;
+        GameObject particle = Instantiate(weaponBlockParticlePrefab);
         particle.transform.parent = weaponBlockParticlePlace.transform;
         particle.transform.localPosition = Vector3.zero;
         // The block particle sits at weaponBlockParticlePlace and is removed after 0.8 s.
@@ -1039,7 +1039,7 @@ public class NewControl : MonoBehaviour
         rotateTowardsAttackingEnemy(other);
         // Blood appears 1.6 units above the player's origin and is parented so it follows the
         // player. It is removed after 0.4 s.
-        GameObject blood = Instantiate(Blood, gameObject.transform.position + (Vector3.up * 1.6f), gameObject.transform.rotation) as GameObject;
+        GameObject blood = Instantiate(Blood, gameObject.transform.position + (Vector3.up * 1.6f), gameObject.transform.rotation);
         blood.transform.SetParent(transform);
         Destroy(blood, 0.4f);
         StartCoroutine(TakeHitBool());
@@ -1050,7 +1050,7 @@ public class NewControl : MonoBehaviour
     /// </summary>
     public void TakeHit()
     {
-        GameObject blood = Instantiate(Blood, gameObject.transform.position + (Vector3.up * 1.6f), gameObject.transform.rotation) as GameObject;
+        GameObject blood = Instantiate(Blood, gameObject.transform.position + (Vector3.up * 1.6f), gameObject.transform.rotation);
         blood.transform.SetParent(transform);
         Destroy(blood, 0.4f);
         StartCoroutine(TakeHitBool());
