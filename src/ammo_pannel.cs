@@ -40,18 +40,18 @@ public class ammo_pannel : MonoBehaviour
     public void onButtonClicked(Button btn)
     {
         // Both costs are checked against this one read; a missing key reads as 0.
-        int num = PlayerPrefs.GetInt("total_xp");
+        int totalXp = PlayerPrefs.GetInt("total_xp");
         if (btn.name == this.btn_amo_arrow.name)
         {
-            int num2 = 200;
-            int val = 10;
+            int arrowsPrice = 200;
+            int arrowsCount = 10;
             Debug.Log("ArrowButtonClicked");
             // The balance must stay above zero after paying. With 200 XP, buying 10 arrows for 200
             // opens the buy dialog, while 201 XP buys them and leaves 1.
-            if ((num - num2) > 0)
+            if ((totalXp - arrowsPrice) > 0)
             {
-                PlayerPrefs.SetInt("total_xp", num - num2);
-                GameConstants.AddToPendingArrows(val);
+                PlayerPrefs.SetInt("total_xp", totalXp - arrowsPrice);
+                GameConstants.AddToPendingArrows(arrowsCount);
                 this.amo_val_text.text = string.Empty + GameConstants.GetPendingArrows();
             }
             else
@@ -65,20 +65,20 @@ public class ammo_pannel : MonoBehaviour
         }
         if (btn.name == this.btn_amo_shuriken.name)
         {
-            int num3 = 100;
-            int num4 = 10;
+            int shurikensPrice = 100;
+            int shurikensCount = 10;
             Debug.Log("ShurrikenButtonClicked");
             // Same rule as arrows: 10 shurikens need more than 100 XP.
-            if ((num - num3) > 0)
+            if ((totalXp - shurikensPrice) > 0)
             {
-                PlayerPrefs.SetInt("total_xp", num - num3);
-                GameConstants.AddToPendingShurrikens(num4);
+                PlayerPrefs.SetInt("total_xp", totalXp - shurikensPrice);
+                GameConstants.AddToPendingShurrikens(shurikensCount);
                 this.amo_val_text.text = string.Empty + GameConstants.GetPendingShurrikens();
             }
             else
             {
-                BuyArrowsDialog dialog2 = this.BuyArrowsDialog.GetComponent<BuyArrowsDialog>();
-                dialog2.mMode = global::BuyArrowsDialog.BuyDialogMode.Mode_Shurikens;
+                BuyArrowsDialog dialog = this.BuyArrowsDialog.GetComponent<BuyArrowsDialog>();
+                dialog.mMode = global::BuyArrowsDialog.BuyDialogMode.Mode_Shurikens;
                 this.BuyArrowsDialog.SetActive(true);
             }
         }
@@ -102,7 +102,7 @@ public class ammo_pannel : MonoBehaviour
             if (GameConstants.GetPendingArrows() < 1)
             {
                 iTween.ScaleTo(this.btn_amo_arrow.gameObject,
-                    iTween.Hash(new object[] {"x", 1.15f, "y", 1.15f, "time", 0.3f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong}));
+                    iTween.Hash("x", 1.15f, "y", 1.15f, "time", 0.3f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
             }
             else
             {
@@ -121,7 +121,7 @@ public class ammo_pannel : MonoBehaviour
             if (GameConstants.GetPendingShurrikens() < 1)
             {
                 iTween.ScaleTo(this.btn_amo_shuriken.gameObject,
-                    iTween.Hash(new object[] {"x", 1.15f, "y", 1.15f, "time", 0.3f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong}));
+                    iTween.Hash("x", 1.15f, "y", 1.15f, "time", 0.3f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
             }
             else
             {
