@@ -35,7 +35,7 @@ public class DailyReward : MonoBehaviour
     [Space(20)]
     public Image[] img_days;
 
-    private RewardSprite[] RewardSpriteD1 = new RewardSprite[7];
+    private RewardSprite[] rewardSprites = new RewardSprite[7];
 
     public int testingDate = 1;
 
@@ -47,7 +47,7 @@ public class DailyReward : MonoBehaviour
     {
         Image image = info.image;
         int zbIndex = info.zbIndex;
-        if (((zbIndex >= 0) && (zbIndex < 7)) && (image.overrideSprite == this.RewardSpriteD1[zbIndex].sprite(RewardSprite.DaySpriteType.claim)))
+        if (((zbIndex >= 0) && (zbIndex < 7)) && (image.overrideSprite == this.rewardSprites[zbIndex].sprite(RewardSprite.DaySpriteType.claim)))
         {
             this.updateBonusXp(this.dayBonusValue[zbIndex]);
             // The online date becomes the last reward date, which the next OnEnable compares
@@ -71,7 +71,7 @@ public class DailyReward : MonoBehaviour
     {
         // Every day array needs at least three sprites in the order claim, claimed, waiting, and
         // img_days needs at least seven images.
-        this.RewardSpriteD1 = new RewardSprite[] {
+        this.rewardSprites = new RewardSprite[] {
             new RewardSprite(this.day1Sprites),
             new RewardSprite(this.day2Sprites),
             new RewardSprite(this.day3Sprites),
@@ -82,7 +82,7 @@ public class DailyReward : MonoBehaviour
         };
         for (int i = 0; i < 7; i++)
         {
-            this.img_days[i].overrideSprite = this.RewardSpriteD1[i].sprite(RewardSprite.DaySpriteType.waiting);
+            this.img_days[i].overrideSprite = this.rewardSprites[i].sprite(RewardSprite.DaySpriteType.waiting);
         }
         this.dateTimeLocal_LastRewardTime = DateTime.Now;
         if (this.enableTestMode)
@@ -102,17 +102,16 @@ public class DailyReward : MonoBehaviour
             base.gameObject.SetActive(false);
             return;
         }
-        int num2 = 0;
-        num2 = PlayerPrefs.GetInt("reward_daycount", 0);
+        int dayCount = PlayerPrefs.GetInt("reward_daycount", 0);
         // A count of 7 means all seven days are claimed, so the dialog never shows again.
-        if (num2 > 6)
+        if (dayCount > 6)
         {
             base.gameObject.SetActive(false);
         }
-        else if (num2 == 0)
+        else if (dayCount == 0)
         {
             // The first reward needs no date check.
-            this.PopulateSpritesAccordingToDayCount(num2);
+            this.PopulateSpritesAccordingToDayCount(dayCount);
         }
         else
         {
@@ -127,7 +126,7 @@ public class DailyReward : MonoBehaviour
             }
             else
             {
-                this.PopulateSpritesAccordingToDayCount(num2);
+                this.PopulateSpritesAccordingToDayCount(dayCount);
             }
         }
     }
@@ -138,13 +137,13 @@ public class DailyReward : MonoBehaviour
         // claim. For 2: days 0–1 are claimed, 2 can be claimed, and 3–6 are waiting.
         for (int i = 0; i <= dayIndex; i++)
         {
-            this.img_days[i].overrideSprite = this.RewardSpriteD1[i].sprite(RewardSprite.DaySpriteType.claimed);
+            this.img_days[i].overrideSprite = this.rewardSprites[i].sprite(RewardSprite.DaySpriteType.claimed);
         }
         for (int j = dayIndex + 1; j < 7; j++)
         {
-            this.img_days[j].overrideSprite = this.RewardSpriteD1[j].sprite(RewardSprite.DaySpriteType.waiting);
+            this.img_days[j].overrideSprite = this.rewardSprites[j].sprite(RewardSprite.DaySpriteType.waiting);
         }
-        this.img_days[dayIndex].overrideSprite = this.RewardSpriteD1[dayIndex].sprite(RewardSprite.DaySpriteType.claim);
+        this.img_days[dayIndex].overrideSprite = this.rewardSprites[dayIndex].sprite(RewardSprite.DaySpriteType.claim);
     }
 
     public void ResetReward()
