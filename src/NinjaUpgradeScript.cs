@@ -234,10 +234,10 @@ public class NinjaUpgradeScript : MonoBehaviour {
 	private void ShowHideButtons ()
 	{
 		text_total_xp.text = PlayerPrefs.GetInt("total_xp") + "";
-		bool res = PlayerPrefs.GetInt("upgrade_level" + currentUpgradeLevel) == 1;
-		XPButton.gameObject.SetActive(!res);
+		bool isUnlocked = PlayerPrefs.GetInt("upgrade_level" + currentUpgradeLevel) == 1;
+		XPButton.gameObject.SetActive(!isUnlocked);
 		EquippedLabel.gameObject.SetActive(false);
-		EquipButton.gameObject.SetActive(res);
+		EquipButton.gameObject.SetActive(isUnlocked);
 	}
 
 	public void BackButtonClickEvent(GameObject sender)
