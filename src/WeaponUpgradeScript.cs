@@ -231,9 +231,9 @@ public class WeaponUpgradeScript : MonoBehaviour
     private void ShowHideButtons()
     {
         text_total_xp.text = PlayerPrefs.GetInt("total_xp") + string.Empty;
-        var selected = PlayerPrefs.GetInt(weaponStates[currentWeaponIndex].ToString(), 0) == 1;
-        EquippedLabel.gameObject.SetActive(selected);
-        XPButton.gameObject.SetActive(!selected);
+        var isUnlocked = PlayerPrefs.GetInt(weaponStates[currentWeaponIndex].ToString(), 0) == 1;
+        EquippedLabel.gameObject.SetActive(isUnlocked);
+        XPButton.gameObject.SetActive(!isUnlocked);
     }
 
     public void BackButtonClickEvent(GameObject sender)
