@@ -148,12 +148,12 @@ public class RegionSelectionScript : MonoBehaviour
 
     public void LevelButtonClickListener(GameObject sender)
     {
-        int tag = sender.GetComponent<DialogButton>().Tagging;
+        int levelNumber = sender.GetComponent<DialogButton>().Tagging;
 
         buttonClickAudioSource.Play();
 
         mainObjectiveImageList.transform.GetChild(selectedLevel).gameObject.SetActive(false);
-        selectedLevel = tag - 1;
+        selectedLevel = levelNumber - 1;
 
         updateObjectives(selectedLevel);
     }
