@@ -139,11 +139,11 @@ public class NinjaGamePlayManager : MonoBehaviour {
 
 		prevLevelXP = PlayerPrefs.GetInt("total_xp", 0);
 		// Turn off all the enemies
-		foreach (GameObject enemies in Enemies)
-			enemies.SetActive(false);
+		foreach (GameObject enemyGroup in Enemies)
+			enemyGroup.SetActive(false);
 
-		foreach (GameObject guards in Guards)
-			guards.SetActive(false);
+		foreach (GameObject guardGroup in Guards)
+			guardGroup.SetActive(false);
 		//Turn on the current level enemies
 		LevelNumber = PlayerPrefs.GetInt("Level", 1) -1;
 		Enemies[LevelNumber].SetActive(true);
