@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class HunterScript : MonoBehaviour {
 
-    int enemyHunter;
+    int hunterLayer;
     public GameObject Gorrila_Object;
     public bool Hunter_Bool;
     public Camera Cam2;
@@ -21,7 +21,7 @@ public class HunterScript : MonoBehaviour {
         Animation_Playing = 0;
         Debug.Log("HunterBool" + Hunter_Bool);
         // Bit mask for the hunter layer only.
-        enemyHunter = 1 << LayerMask.NameToLayer("ShipsLayer_Hunter");
+        hunterLayer = 1 << LayerMask.NameToLayer("ShipsLayer_Hunter");
         
     }
     /// <summary>
@@ -47,7 +47,7 @@ public class HunterScript : MonoBehaviour {
                         Gorrila_Object.GetComponent<Animation>().Play("Death2");
                         Gorrila_Object.GetComponent<BoxCollider>().enabled = false;
                         Animation_Playing = 1;
-                        GameObject bld = (GameObject)Instantiate(Blood, Gorrila_Object.transform.position, Gorrila_Object.transform.rotation);
+                        GameObject bld = Instantiate(Blood, Gorrila_Object.transform.position, Gorrila_Object.transform.rotation);
                         Destroy(bld, 1f);
                         gameObject.GetComponent<Animation>().Play("Run");
                         gameObject.GetComponent<Way_Points>().enabled = true;
@@ -81,7 +81,7 @@ public class HunterScript : MonoBehaviour {
     {
         if (Hunter_Collision_Chek != 1)
         {
-            Collider[] hitColliders = Physics.OverlapSphere(gameObject.transform.position, 15, enemyHunter);
+            Collider[] hitColliders = Physics.OverlapSphere(gameObject.transform.position, 15, hunterLayer);
             Debug.Log("hitColider_Hunter" + hitColliders.Length);
             
             if (hitColliders.Length > 0)
