@@ -126,11 +126,11 @@ public class Gorrila : MonoBehaviour {
     {
         // Ray starts 2 units above the pivot and reaches 6 units ahead; only a "Hurdle" or "Enemy"
         // tag counts as blocked.
-        Vector3 forwardDiry = new Vector3(transform.position.x, transform.position.y + 2f, transform.position.z);
+        Vector3 forwardRayOrigin = new Vector3(transform.position.x, transform.position.y + 2f, transform.position.z);
 
-        Debug.DrawRay(forwardDiry, transform.forward * 6, Color.red);
+        Debug.DrawRay(forwardRayOrigin, transform.forward * 6, Color.red);
 
-        if (Physics.Raycast(forwardDiry, transform.TransformDirection(Vector3.forward), out hit, 6f))
+        if (Physics.Raycast(forwardRayOrigin, transform.TransformDirection(Vector3.forward), out hit, 6f))
         {
             if ((hit.transform.tag == "Hurdle")|| (hit.transform.tag == "Enemy") )
             {
@@ -145,11 +145,11 @@ public class Gorrila : MonoBehaviour {
     {
         // Ray starts 1 unit to the side on world x and 0.45 up, and reaches 2 units down to look
         // for water.
-        Vector3 bottomDiry = new Vector3(transform.position.x + 1.0f, transform.position.y + 0.45f, transform.position.z);
+        Vector3 waterRayOrigin = new Vector3(transform.position.x + 1.0f, transform.position.y + 0.45f, transform.position.z);
 
-        Debug.DrawRay(bottomDiry, -transform.up * 2, Color.blue);
+        Debug.DrawRay(waterRayOrigin, -transform.up * 2, Color.blue);
 
-        if (Physics.Raycast(bottomDiry, transform.TransformDirection(Vector3.down), out hit, 2f))
+        if (Physics.Raycast(waterRayOrigin, transform.TransformDirection(Vector3.down), out hit, 2f))
         {
 
 
