@@ -15,9 +15,9 @@ public class GorrilaAnimationSwitcher : MonoBehaviour {
     {
         // Range's integer form leaves out the upper bound, so any index up to Length - 1 can come
         // back; an empty list throws on the next line.
-        int randomAnimList = Random.Range(0, RandomAnimationNames.Length);
-        Debug.Log("OnAnimationCompleteEvent " + RandomAnimationNames[randomAnimList].name);
-        GetComponent<Animation>().Play  (RandomAnimationNames[randomAnimList].name);
+        int randomIndex = Random.Range(0, RandomAnimationNames.Length);
+        Debug.Log("OnAnimationCompleteEvent " + RandomAnimationNames[randomIndex].name);
+        GetComponent<Animation>().Play  (RandomAnimationNames[randomIndex].name);
 
         
     }
