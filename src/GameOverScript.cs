@@ -34,7 +34,7 @@ public class GameOverScript : MonoBehaviour {
     public AudioClip clciksound;
 
     public int totalEarning = 0;
-    private float div = 1f;
+    private float xpStep = 1f;
 
     private RaycastHit hit;
     private Ray myRay;
@@ -144,8 +144,8 @@ public class GameOverScript : MonoBehaviour {
         nextWeaponIndex = -1;
         for (int i = WeaponUpgradeScript.weaponStates.Length -1  ; i >= 0  ; i--) {
 	        Debug.Log ("Checking = "+i);
-	        bool chekc = 1 == PlayerPrefs.GetInt (WeaponUpgradeScript.weaponStates [i].ToString ());
-	        if (chekc) {
+	        bool owned = 1 == PlayerPrefs.GetInt (WeaponUpgradeScript.weaponStates [i].ToString ());
+	        if (owned) {
 		        nextWeaponIndex = i+1;
 		        Debug.Log ("NExtWeaponIndex = "+nextWeaponIndex);
 		        if (nextWeaponIndex > WeaponUpgradeScript.weaponStates.Length - 1) {
@@ -299,7 +299,7 @@ public class GameOverScript : MonoBehaviour {
         ShowTimeText();
 
         PlayerPrefs.Save();
-        // The XP counter restarts from the value of sco, not from the displayed total.
+        // The XP counter restarts from the value of shownXp, not from the displayed total.
         StartCoroutine(loadScore());
     }
 	void AlertNotNowButton_TouchDown_Click_Event (GameObject obj)
@@ -355,7 +355,7 @@ public class GameOverScript : MonoBehaviour {
 
 
     
-    int sco;
+    int shownXp;
 
     /// <summary>
     /// The step grows by one on every frame of about 10 ms, so the total climbs quadratically. It
@@ -365,10 +365,10 @@ public class GameOverScript : MonoBehaviour {
     {
         for (var i = 0; ; i++)
         {
-            sco += (int)div;
-            if (sco < PlayerPrefs.GetInt("total_xp"))
+            shownXp += (int)xpStep;
+            if (shownXp < PlayerPrefs.GetInt("total_xp"))
             {
-                xpPointsText.text = sco.ToString();
+                xpPointsText.text = shownXp.ToString();
             }
             else
             {
@@ -376,7 +376,7 @@ public class GameOverScript : MonoBehaviour {
                 break;
             }
             yield return new WaitForSeconds(0.01f);
-            div = div + 1f;
+            xpStep = xpStep + 1f;
         }
     }
     int chek;
