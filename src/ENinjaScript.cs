@@ -55,7 +55,7 @@ public class ENinjaScript : MonoBehaviour {
 
 			Debug.Log("Ninja Power---- "+WeaponUpgradeScript.SelectedWeaponPower+"  "+scaleX/WeaponUpgradeScript.SelectedWeaponPower+"    "+EnemyHealth.transform.localScale.x);
 
-			GameObject BloodT = (GameObject)Instantiate(Blood,transform.position,transform.rotation) as GameObject;
+			GameObject BloodT = Instantiate(Blood,transform.position,transform.rotation);
 			Destroy(BloodT,.3f);
 		}
 		// A separate check, so the hit that empties the bar also kills in the same call.
@@ -98,9 +98,9 @@ public class ENinjaScript : MonoBehaviour {
 
 	Timer CreateTimer(float delay_)
 	{
-		GameObject findObj = GameObject.FindGameObjectWithTag("Timer");
+		GameObject timerTemplate = GameObject.FindGameObjectWithTag("Timer");
 		// The clone is untagged so later searches still find only the tagged template.
-		GameObject timeobj =  (GameObject)Instantiate(findObj,Vector3.zero,Quaternion.identity);
+		GameObject timeobj =  Instantiate(timerTemplate,Vector3.zero,Quaternion.identity);
 		Timer timerScript = (Timer)timeobj.GetComponent("Timer");
 		timerScript.tag = "Untagged";
 		
@@ -139,10 +139,10 @@ public class ENinjaScript : MonoBehaviour {
 					{
 						// The upper bound is exclusive; the repeated jump swing is twice as
 						// likely.
-						int temp = Random.Range(0,AnimationNames.Length);
+						int animIndex = Random.Range(0,AnimationNames.Length);
 						if(animWait)
 						{
-							gameObject.GetComponent<Animation>().CrossFade(AnimationNames[temp]);
+							gameObject.GetComponent<Animation>().CrossFade(AnimationNames[animIndex]);
 							animWait=false;
 							// Blocks new attack animations for one second and plays at most one
 							// sound in that time.
@@ -158,8 +158,8 @@ public class ENinjaScript : MonoBehaviour {
 	{
 		if(soundWait)
 		{
-			int temp2 = Random.Range(0,ninClip.Length);
-			audioScorceGmObj.PlayOneShot(ninClip[temp2]);
+			int clipIndex = Random.Range(0,ninClip.Length);
+			audioScorceGmObj.PlayOneShot(ninClip[clipIndex]);
 			soundWait=false;
 		}
 		yield return new WaitForSeconds(1f);
@@ -171,10 +171,10 @@ public class ENinjaScript : MonoBehaviour {
 	{
 
 		if(!pausCheck){
-		int temp = Random.Range(0,AnimationNames.Length);
+		int animIndex = Random.Range(0,AnimationNames.Length);
 			if(animWait)
 			{
-				gameObject.GetComponent<Animation>().CrossFade(AnimationNames[temp]);
+				gameObject.GetComponent<Animation>().CrossFade(AnimationNames[animIndex]);
 				animWait=false;
 				StartCoroutine("animDelay");
 			}
@@ -221,7 +221,7 @@ public class ENinjaScript : MonoBehaviour {
 
 	void DisplayTextOnCollision()
 	{
-		GameObject obj = (GameObject)Instantiate(scoreObject,scoreObject.transform.position,scoreObject.transform.rotation);
+		GameObject obj = Instantiate(scoreObject,scoreObject.transform.position,scoreObject.transform.rotation);
 		obj.GetComponent<Renderer>().enabled=true;
 		TextMesh textM = obj.GetComponent<TextMesh>();
 		textM.text = GameConstants.score.ToString();
