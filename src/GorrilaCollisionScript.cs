@@ -121,7 +121,7 @@ public class GorrilaCollisionScript : MonoBehaviour {
         // scale below zero.
         if (PlayerHealth.transform.localScale.x >= 0.01f)
         {
-            GameObject bld = (GameObject)Instantiate(Blood, gameObject.transform.position, gameObject.transform.rotation);
+            GameObject bld = Instantiate(Blood, gameObject.transform.position, gameObject.transform.rotation);
 
             PlayerHealth.transform.localScale = new Vector3(PlayerHealth.transform.localScale.x - (playerHealthOffset), PlayerHealth.transform.localScale.y, PlayerHealth.transform.localScale.z);
             Destroy(bld, 0.1f);
@@ -157,7 +157,7 @@ public class GorrilaCollisionScript : MonoBehaviour {
             return;
         if (PlayerHealth.transform.localScale.x >= 0.01f)
         {
-            GameObject bld = (GameObject)Instantiate(Blood, gameObject.transform.position, gameObject.transform.rotation);
+            GameObject bld = Instantiate(Blood, gameObject.transform.position, gameObject.transform.rotation);
 
             PlayerHealth.transform.localScale = new Vector3(PlayerHealth.transform.localScale.x - (playerHealthOffset), PlayerHealth.transform.localScale.y, PlayerHealth.transform.localScale.z);
             Destroy(bld, 0.1f);
@@ -370,7 +370,7 @@ public class GorrilaCollisionScript : MonoBehaviour {
             Debug.Log("Bullet Collider with Ninja");
             AnimatedCam.enabled = true;
             GameObject bld = 
-                (GameObject)Instantiate(Blood, other.gameObject.transform.GetChild(0).position, other.gameObject.transform.GetChild(0).rotation);
+                Instantiate(Blood, other.gameObject.transform.GetChild(0).position, other.gameObject.transform.GetChild(0).rotation);
             gameObject.GetComponent<Animation>().Play("S_Die_knocked_backward");
             Destroy(bld, 0.7f);
             StartCoroutine(GameOver(1));
@@ -411,7 +411,7 @@ public class GorrilaCollisionScript : MonoBehaviour {
 
     private void DisplayTextOnCollision()
     {
-        GameObject tmpObj = (GameObject)Instantiate(scoreObject, scoreObject.transform.position, scoreObject.transform.rotation);
+        GameObject tmpObj = Instantiate(scoreObject, scoreObject.transform.position, scoreObject.transform.rotation);
         tmpObj.GetComponent<Renderer>().enabled = true;
         TextMesh tmpTextMesh = tmpObj.GetComponent<TextMesh>();
         tmpTextMesh.text = GameConstants.score.ToString();
