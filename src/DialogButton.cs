@@ -124,9 +124,8 @@ public class DialogButton : MonoBehaviour {
     {
         if (isActive)
         {
-            Ray ray = new Ray();
+            Ray ray = cam.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
-            ray = cam.ScreenPointToRay(Input.mousePosition);
 
             // Flipped to GUI coordinates with the origin at the top left; not used below.
             Vector2 mousePos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
@@ -310,19 +309,19 @@ public class DialogButton : MonoBehaviour {
     /// </summary>
     public void makeMultiresolution(bool MultiresScale, bool MultiresPosition)
     {
-        var screenHeight = Screen.width;
-        var screenWidth = Screen.height;
-        var displayHeight = transform.localScale.x;
-        var displayWidth = transform.localScale.y;
+        var screenWidth = Screen.width;
+        var screenHeight = Screen.height;
+        var localScaleX = transform.localScale.x;
+        var localScaleY = transform.localScale.y;
       
          
-        var scaleX = (displayHeight * DefaultScreenHeight) / DefaultScreenWidth * screenHeight / screenWidth;
-        var scaleY = (displayWidth * DefaultScreenWidth) / DefaultScreenHeight * screenHeight / screenWidth;
+        var scaleX = (localScaleX * DefaultScreenHeight) / DefaultScreenWidth * screenWidth / screenHeight;
+        var scaleY = (localScaleY * DefaultScreenWidth) / DefaultScreenHeight * screenWidth / screenHeight;
 
-        var scaleYP = ((displayWidth * DefaultScreenHeight) / DefaultScreenWidth * screenHeight / screenWidth);
+        var scaleYP = ((localScaleY * DefaultScreenHeight) / DefaultScreenWidth * screenWidth / screenHeight);
         
-        var scaleBooleanX = (displayWidth * DefaultScreenWidth) / DefaultScreenHeight * screenWidth / screenHeight;
-        var scaleBooleanY = (displayWidth * DefaultScreenHeight) / DefaultScreenWidth * screenWidth / screenHeight;
+        var scaleBooleanX = (localScaleY * DefaultScreenWidth) / DefaultScreenHeight * screenHeight / screenWidth;
+        var scaleBooleanY = (localScaleY * DefaultScreenHeight) / DefaultScreenWidth * screenHeight / screenWidth;
 
         if (MultiresScale)
         {
@@ -337,7 +336,7 @@ public class DialogButton : MonoBehaviour {
         }
         if (MultiresPosition)
         {
-            var posX = ((transform.localPosition.x * DefaultScreenHeight) / DefaultScreenWidth) * screenHeight / screenWidth;
+            var posX = ((transform.localPosition.x * DefaultScreenHeight) / DefaultScreenWidth) * screenWidth / screenHeight;
             transform.localPosition = new Vector3(posX, transform.localPosition.y, transform.localPosition.z);
         }
     }
