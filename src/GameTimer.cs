@@ -18,7 +18,7 @@ public class GameTimer : MonoBehaviour {
     public Texture2D texture_gameplay_timebar_clock;
     public Texture2D texture_gameplay_timebar;
     public Texture2D texture_gameplay_timerbar_back;
-    float offsetx=0;
+    float shrinkPerSecond=0;
     /// <summary>
     /// Textures load in Awake, so a missing resource fails when the component wakes.
     /// </summary>
@@ -47,19 +47,19 @@ public class GameTimer : MonoBehaviour {
     {
         // Both offsets are percentages of the texture size, e.g. -5 on a 200 px height gives -10
         // px. Only the height offset is used.
-        offsetX = texture_.width * (((float)offsetX) / 100);
-        offsetY = texture_.height * (((float)offsetY) / 100);
+        offsetX = texture_.width * (offsetX / 100);
+        offsetY = texture_.height * (offsetY / 100);
         GUI.DrawTexture(new Rect(Ninja.Utils.getX(x), Ninja.Utils.getY(y), Ninja.Utils.getX(texture_.width), Ninja.Utils.getY(texture_.height + offsetY)), texture_);
     }
     void DrawTimeBarBackground(float x, float y, Texture2D texture_, float offsetX, float offsetY)
     {
-        offsetX = Ninja.Utils.getX(texture_.width) * (((float)offsetX) / 100);
-        offsetY = Ninja.Utils.getY(texture_.height) * (((float)offsetY) / 100);
+        offsetX = Ninja.Utils.getX(texture_.width) * (offsetX / 100);
+        offsetY = Ninja.Utils.getY(texture_.height) * (offsetY / 100);
         if (isStarted && !isPaused)
         {
-            // The bar shrinks by offsetx units per unscaled second. After timeDelay seconds it
+            // The bar shrinks by shrinkPerSecond units per second. After timeDelay seconds it
             // reaches zero width.
-            timebar_rect.width = Ninja.Utils.getX(texture_gameplay_timebar.width) - Ninja.Utils.getX(offsetx) * ((float)(Time.timeSinceLevelLoad - start - paused_seconds));
+            timebar_rect.width = Ninja.Utils.getX(texture_gameplay_timebar.width) - Ninja.Utils.getX(shrinkPerSecond) * ((float)(Time.timeSinceLevelLoad - start - paused_seconds));
         }
 
         GUI.DrawTexture(timebar_rect, texture_);
@@ -102,7 +102,7 @@ public class GameTimer : MonoBehaviour {
 	{
 		timeDelay=t;
         // Pixels removed per second. A zero duration divides by zero and gives infinity.
-        offsetx = texture_gameplay_timebar.width / timeDelay;
+        shrinkPerSecond = texture_gameplay_timebar.width / timeDelay;
 	}
 
 
