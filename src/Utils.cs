@@ -37,14 +37,14 @@ public class Utils {
 	}
 
 	public static void makeMultiresObject(Transform obj){
-		float x = (float)obj.localScale.x;
-		float y = (float)obj.localScale.y;
-		float finalX = ((x*(float)640)/960)*((float)Screen.width/(float)Screen.height);
-		float finalY = ((y*(float)960)/640)*((float)Screen.width/(float)Screen.height);
+		float x = obj.localScale.x;
+		float y = obj.localScale.y;
+		float finalX = ((x*640)/960)*((float)Screen.width/(float)Screen.height);
+		float finalY = ((y*960)/640)*((float)Screen.width/(float)Screen.height);
 		obj.localScale = new Vector3(finalX,obj.localScale.y,obj.localScale.z);
 		// Position x is rescaled the same way so the object keeps its place relative to the
 		// stretched width.
-		float localPosX=(obj.localPosition.x*(float)640)/960*(float)Screen.width/(float)Screen.height;
+		float localPosX=(obj.localPosition.x*640)/960*(float)Screen.width/(float)Screen.height;
 		obj.localPosition=new Vector3(localPosX,
 		                              obj.localPosition.y,
 		                              obj.localPosition.z);
@@ -52,14 +52,14 @@ public class Utils {
 
 
 	public static float getMultiObjectX(Transform obj){
-		float x = (float)obj.localScale.x;
-		float finalX = ((x*(float)640)/960)*((float)Screen.width/(float)Screen.height);
+		float x = obj.localScale.x;
+		float finalX = ((x*640)/960)*((float)Screen.width/(float)Screen.height);
 		return finalX;
 	}
 
 	public static float getMultiObjectY(Transform obj){
 		float y = obj.localScale.y;
-		float finalY = ((y*(float)960)/640)*((float)Screen.height/(float)Screen.width);
+		float finalY = ((y*960)/640)*((float)Screen.height/(float)Screen.width);
 		return finalY;
 	}
 		
