@@ -6,13 +6,13 @@ namespace Ninja
     { 
 	    public static float getX(float valX) 
 	    { 
-		    float actualX = (valX / 960f) * 100; 
-		    return (actualX / 100) * Screen.width; 
+		    float valPercent = (valX / 960f) * 100; 
+		    return (valPercent / 100) * Screen.width; 
 	    } 
 	    public static float getY(float valY) 
 	    { 
-		    float actualY = (valY / 640f) * 100; 
-		    return (actualY / 100) * Screen.height; 
+		    float valPercent = (valY / 640f) * 100; 
+		    return (valPercent / 100) * Screen.height; 
 	    }
     
         public bool isBackKeyPressed()
@@ -22,13 +22,13 @@ namespace Ninja
 
         public static float percX(float valX)
         {
-            float actualX = (valX / 960f) * 100;
-            return (actualX / 100) * Screen.width;
+            float valPercent = (valX / 960f) * 100;
+            return (valPercent / 100) * Screen.width;
         }
         public static float percY(float valY)
         {
-            float actualY = (valY / 640f) * 100;
-            return (actualY / 100) * Screen.height;
+            float valPercent = (valY / 640f) * 100;
+            return (valPercent / 100) * Screen.height;
         }
         public static Vector3 getVector3(Vector3 vect)
         {
