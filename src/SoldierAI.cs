@@ -131,11 +131,11 @@ public class SoldierAI : MonoBehaviour{
 			// The target's height is replaced by the soldier's own so the rotation stays level and
 			// the soldier never tilts up or down.
 			Vector3 newDir = new Vector3 (lookAtTarget.transform.position.x, transform.position.y, lookAtTarget.transform.position.z);
-			Quaternion rotation1 = Quaternion.LookRotation (newDir - transform.position);
+			Quaternion lookRotation = Quaternion.LookRotation (newDir - transform.position);
 			// Slerp by deltaTime*4 eases toward the target over several frames instead of
 			// snapping.
-			transform.rotation = Quaternion.Slerp (transform.rotation, rotation1, Time.deltaTime * 4);
-			rotation1 = Quaternion.LookRotation (lookAtTarget.transform.parent.position - transform.position);
+			transform.rotation = Quaternion.Slerp (transform.rotation, lookRotation, Time.deltaTime * 4);
+			lookRotation = Quaternion.LookRotation (lookAtTarget.transform.parent.position - transform.position);
 		}
 		// Each launch tick is one shot: it flashes, plays the sound, damages the player and shows
 		// the hit indicator at full alpha for 3 seconds.
@@ -164,8 +164,8 @@ public class SoldierAI : MonoBehaviour{
         if (indicatorVisibilityTimer.Toggle()) {
             indicatorVisibilityTimer.SetTimeDuration(0.1f);
             
-            float value = Mathf.Lerp(IndicatorObject.GetChild(0).GetComponent<SpriteRenderer>().GetComponent<Renderer>().material.color.a, 0f, Time.time * 0.001f);
-            IndicatorObject.GetChild(0).GetComponent<SpriteRenderer>().GetComponent<Renderer>().material.color = new Color(1, 1, 1, value);
+            float alpha = Mathf.Lerp(IndicatorObject.GetChild(0).GetComponent<SpriteRenderer>().GetComponent<Renderer>().material.color.a, 0f, Time.time * 0.001f);
+            IndicatorObject.GetChild(0).GetComponent<SpriteRenderer>().GetComponent<Renderer>().material.color = new Color(1, 1, 1, alpha);
         }
 		
 	}
@@ -176,8 +176,7 @@ public class SoldierAI : MonoBehaviour{
 	/// </summary>
 	Timer CreateTimer(float delay_) {
 		GameObject timerTemplate = GameObject.FindGameObjectWithTag("Timer");
-		GameObject newTimer;
-		newTimer = (GameObject) Object.Instantiate (timerTemplate, Vector3.zero, Quaternion.identity);
+		GameObject newTimer = Object.Instantiate (timerTemplate, Vector3.zero, Quaternion.identity);
 		Timer systemComponent = (Timer)newTimer.GetComponent(typeof(Timer));
         systemComponent.tag = "Untagged";
         systemComponent.SetTimeDuration(delay_);
