@@ -6,7 +6,7 @@ public class SoldierScript : MonoBehaviour {
 	public Camera MainCam, cam2;
 	public GameObject Blood;
 	public GameObject GorrilaObject;
-	int a;
+	int killHandled;
 	private Camera audioCamera;
 	public bool _dead;
 	public static int soldierHitCounts = 0;
@@ -46,9 +46,9 @@ public class SoldierScript : MonoBehaviour {
 		if(soldierAIScript.EnemyHealthbarObject.GetChild(0).transform.localScale.x<=0.01){
 			soldierAIScript.EnemyHealthbarObject.gameObject.SetActive(false);
 			_dead = true;
-			// a guards the kill sequence so score, sounds and camera changes happen once even if
-			// more hits arrive.
-			if (a == 0) {
+			// killHandled guards the kill sequence so score, sounds and camera changes happen once
+			// even if more hits arrive.
+			if (killHandled == 0) {
 				pressed = true;
 				gameObject.tag="Untagged";
 				GorrilaObject.transform.LookAt(this.gameObject.transform);
@@ -65,8 +65,8 @@ public class SoldierScript : MonoBehaviour {
 					}
 				}
 				
-				GameObject rabbitDeath3 = (GameObject)Object.Instantiate (Blood, this.gameObject.transform.GetChild (0).position, this.gameObject.transform.GetChild (0).rotation);
-				Object.Destroy (rabbitDeath3, 2.0f);
+				GameObject bloodEffect = Object.Instantiate (Blood, this.gameObject.transform.GetChild (0).position, this.gameObject.transform.GetChild (0).rotation);
+				Object.Destroy (bloodEffect, 2.0f);
 				// Slow motion at 0.4 lasts until AnimationButtonDelay resets timeScale;
 				// WaitForSeconds uses scaled time, so the 2 second wait runs about 5 real seconds.
 				Time.timeScale = 0.4f;
@@ -92,7 +92,7 @@ public class SoldierScript : MonoBehaviour {
 				PlayerPrefs.SetInt ("total_xp", PlayerPrefs.GetInt ("total_xp") + 100);
 				PlayerPrefs.Save ();
 				DisplayTextOnCollision ();
-				a = 1;
+				killHandled = 1;
 			} 
 		}else{
 			audioCamera.GetComponent<AudioSource>().PlayOneShot(AttackSound);
@@ -142,7 +142,7 @@ public class SoldierScript : MonoBehaviour {
 	{
 		// A copy of the score text pops, drifts up and slightly right by 0.1 to 0.9 units, fades
 		// over 1 second and is destroyed after 2.
-		GameObject textObj=(GameObject)Object.Instantiate(scoreObject, scoreObject.transform.position, scoreObject.transform.rotation);
+		GameObject textObj=Object.Instantiate(scoreObject, scoreObject.transform.position, scoreObject.transform.rotation);
 		textObj.GetComponent<Renderer>().enabled=true;
 		
 		TextMesh tm=textObj.GetComponent<TextMesh>();
@@ -157,8 +157,7 @@ public class SoldierScript : MonoBehaviour {
 	
 	Timer CreateTimer(float delay_) {
 		GameObject timerTemplate = GameObject.FindGameObjectWithTag("Timer");
-		GameObject newTimer;
-		newTimer = (GameObject)Object.Instantiate(timerTemplate, Vector3.zero, Quaternion.identity);
+		GameObject newTimer = Object.Instantiate(timerTemplate, Vector3.zero, Quaternion.identity);
 		newTimer.tag = string.Empty;
 		Timer systemComponent = (Timer)newTimer.GetComponent(typeof(Timer));
 		systemComponent.SetTimeDuration(delay_);
@@ -168,8 +167,7 @@ public class SoldierScript : MonoBehaviour {
 	
 	UnscaledTimer CreateUnscaledTimer(float delay_) {
 		GameObject timerTemplate = GameObject.FindGameObjectWithTag("UnscaledTimer");
-		GameObject newTimer;
-		newTimer = (GameObject)Object.Instantiate(timerTemplate, Vector3.zero, Quaternion.identity);
+		GameObject newTimer = Object.Instantiate(timerTemplate, Vector3.zero, Quaternion.identity);
 		newTimer.transform.parent = this.transform;
 		
 		UnscaledTimer systemComponent = (UnscaledTimer)newTimer.GetComponent(typeof(UnscaledTimer));
