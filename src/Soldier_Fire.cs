@@ -61,7 +61,7 @@ public class Soldier_Fire : MonoBehaviour {
 			this.gameObject.GetComponent < Animation > ().Play ("FireReady_squat");
 			player.GetComponent < Gorrila > ().enabled=false;
 			this.gameObject.transform.LookAt(wolf_mesh);
-			GameObject bulet = (GameObject)Object.Instantiate (actual_Bulet, cube.transform.position, cube.transform.rotation);
+			GameObject bulet = Object.Instantiate (actual_Bulet, cube.transform.position, cube.transform.rotation);
 			
 			bulet.GetComponent < Renderer > ().enabled = true;
 			iTween.MoveTo (bulet, iTween.Hash ("position", bulet_move_to.position, "EaseType", "linear",
