@@ -18,8 +18,8 @@ public class DoneAnimatorSetup
 	{
 		// Turning speed is angle over response time. For example, 0.3 over 0.6 gives 0.5. Both
 		// values are damped, speed over 0.1 and turning over 0.7.
-		float value = angle / this.angleResponseTime;
+		float angularSpeed = angle / this.angleResponseTime;
 		this.anim.SetFloat(this.hash.speedFloat, speed, this.speedDampTime, Time.deltaTime);
-		this.anim.SetFloat(this.hash.angularSpeedFloat, value, this.angularSpeedDampTime, Time.deltaTime);
+		this.anim.SetFloat(this.hash.angularSpeedFloat, angularSpeed, this.angularSpeedDampTime, Time.deltaTime);
 	}
 }
