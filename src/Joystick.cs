@@ -85,9 +85,9 @@ public class JoyStick : MonoBehaviour
 
 	void OnMouseDragEvent(Vector2 touch)
 	{
-		Ray inputMousePosition = _camera.ScreenPointToRay(touch); 
-		plane.Raycast(inputMousePosition, out dist);
-		Vector3 rayPoint = inputMousePosition.GetPoint(dist);
+		Ray inputMousePositionRay = _camera.ScreenPointToRay(touch); 
+		plane.Raycast(inputMousePositionRay, out dist);
+		Vector3 rayPoint = inputMousePositionRay.GetPoint(dist);
 		Vector3 v3Target = rayPoint + v3Offset;                                                                                                       
 
 		Vector3 offset = v3Target - oldPosition;
