@@ -20,9 +20,8 @@ public class ScrollViewItem : MonoBehaviour {
 
 		if (isZoomed) {
 
-			Vector3 newScale = transform.localScale;
 			// Only x and y are scaled; z stays at its starting value.
-			newScale = new Vector3(oldScale.x*zoomScaleFactor,oldScale.y*zoomScaleFactor, oldScale.z);
+			Vector3 newScale = new Vector3(oldScale.x*zoomScaleFactor,oldScale.y*zoomScaleFactor, oldScale.z);
 			// The Slerp factor is fixed per frame, not scaled by deltaTime, so 0.5 closes half the
 			// remaining gap each frame and speed depends on frame rate.
 			transform.localScale =Vector3.Slerp(transform.localScale, newScale,smoothZoomTime);

@@ -18,9 +18,8 @@ public class ScrollerItem : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (isZoomed) {
-			Vector3 zoomScale = transform.localScale;
 			// Only x and y are scaled; z stays as it was. For example, 1 × 1.5 gives 1.5.
-			zoomScale = new Vector3(oldScale.x * zoomScaleFactor,oldScale.y * zoomScaleFactor,oldScale.z);
+			Vector3 zoomScale = new Vector3(oldScale.x * zoomScaleFactor,oldScale.y * zoomScaleFactor,oldScale.z);
 			// A fixed fraction each frame, so the speed of the zoom depends on the frame rate.
 			transform.localScale = Vector3.Slerp (transform.localScale,zoomScale,smoothZoomTime);
 		} else  if (enableDefaultScale) {
