@@ -69,7 +69,6 @@ public class SmoothFollowCSharpDeer : MonoBehaviour {
 	/// Restarts the blend timer so position and rotation ease toward the new target again.
 	/// </summary>
 	public void SetTarget(Transform _target){
-		float t =2;
 		startTime=Time.time;
 		stopUpdate=true;
 		LookTarget=_target;
@@ -108,8 +107,7 @@ public class SmoothFollowCSharpDeer : MonoBehaviour {
 
 				fracComplete = (Time.time - startTime)/journeyTime;
 
-				Vector3 dstVect = Vector3.Lerp (transform.position, LookTarget.position, fracComplete);
-				dstVect = LookTarget.position;
+				Vector3 dstVect = LookTarget.position;
 				dstVect -= currentRotation * Vector3.forward * distance; 
 		
 				// Set the height of the camera
