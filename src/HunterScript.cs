@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class HunterScript : MonoBehaviour {
 
-    int hunterLayer;
+    int hunterLayerMask;
     public GameObject Gorrila_Object;
     public bool Hunter_Bool;
     public Camera Cam2;
@@ -21,7 +21,7 @@ public class HunterScript : MonoBehaviour {
         Animation_Playing = 0;
         Debug.Log("HunterBool" + Hunter_Bool);
         // Bit mask for the hunter layer only.
-        hunterLayer = 1 << LayerMask.NameToLayer("ShipsLayer_Hunter");
+        hunterLayerMask = 1 << LayerMask.NameToLayer("ShipsLayer_Hunter");
         
     }
     /// <summary>
@@ -81,7 +81,7 @@ public class HunterScript : MonoBehaviour {
     {
         if (Hunter_Collision_Chek != 1)
         {
-            Collider[] hitColliders = Physics.OverlapSphere(gameObject.transform.position, 15, hunterLayer);
+            Collider[] hitColliders = Physics.OverlapSphere(gameObject.transform.position, 15, hunterLayerMask);
             Debug.Log("hitColider_Hunter" + hitColliders.Length);
             
             if (hitColliders.Length > 0)

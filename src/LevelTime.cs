@@ -7,14 +7,14 @@ public class LevelTime : MonoBehaviour {
 	private float minutes;
 	private float seconds;
 	private float hours;
-	private Text textMesh;
+	private Text timeText;
     public GameObject gameManager;
     private int level;
 
     // Use this for initialization
     void Start () {
 		
-		textMesh = this.gameObject.GetComponent<Text> ();
+		timeText = this.gameObject.GetComponent<Text> ();
         setLevelTime();
 	}
     public void setVirtualInfinity() {
@@ -26,7 +26,7 @@ public class LevelTime : MonoBehaviour {
 	void Update () {
         if (GameConstants.isGameOver || level == 0) {
             if (level == 0) {
-                textMesh.text = " Infinite";
+                timeText.text = " Infinite";
             }
             return;
         }
@@ -51,7 +51,7 @@ public class LevelTime : MonoBehaviour {
                 timeValue = timeValue + (int)minutes + ":";
             }
             timeValue = timeValue + ((int)seconds).ToString(minutes > 1 ? "00" : "0");
-            textMesh.text = timeValue;
+            timeText.text = timeValue;
 		}
 
 		// These are published every frame, paused or not.

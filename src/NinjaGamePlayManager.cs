@@ -57,8 +57,8 @@ public class NinjaGamePlayManager : MonoBehaviour {
 
 		enemies.Clear();
 
-		GameObject mGameObect = Enemies[LevelNumber];
-		var lEnemies = mGameObect.GetComponentsInChildren<DoneEnemyAI>();
+		GameObject levelGroup = Enemies[LevelNumber];
+		var lEnemies = levelGroup.GetComponentsInChildren<DoneEnemyAI>();
 
 		if (lEnemies != null) {
 			foreach (var lEnemy in lEnemies) {
@@ -68,8 +68,8 @@ public class NinjaGamePlayManager : MonoBehaviour {
 			}
 		}
 
-		mGameObect = Guards[LevelNumber];
-		lEnemies = mGameObect.GetComponentsInChildren<DoneEnemyAI>();
+		levelGroup = Guards[LevelNumber];
+		lEnemies = levelGroup.GetComponentsInChildren<DoneEnemyAI>();
 
 		if (lEnemies != null) {
 			foreach (var lEnemy in lEnemies) {
